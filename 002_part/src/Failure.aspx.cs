@@ -1,0 +1,19 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using MideVia.classes;
+using System.Data.SqlClient;
+
+public partial class Failure : System.Web.UI.Page
+{
+    DBFunction db = new DBFunction();
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        lblTranID.Text = "Transaction with ID :- "+ Request.QueryString["txnid"].ToString() +" has been failed.";
+
+        string NewReciept = Session["RecieptForPayment"].ToString(); // object --> string
+        string txnDone = Session["ReceiptNoID"].ToString(); // object --> string
+        int i = db.insertQuery("Update RecieptEntry SET TransactionID=N'" + Request.QueryString["txnid"].ToString().Replace("'", "''") + "',TStatus='Failed',IsDeleted='n' where ReceiptNoID=" + txnDone + " and ReceiptNumber=" + NewReciept);
+    }
+}
