@@ -10,7 +10,7 @@ using System.Data.SqlClient;
 using System.IO;
 
 
-public partial class AdminLogin_AddEvents : System.Web.UI.Page
+public partial class AdminLogin_UpdateEvents : System.Web.UI.Page
 {
     UtilFunction.UtilFunctions util = new UtilFunction.UtilFunctions();
 

@@ -14,6 +14,6 @@ public partial class Failure : System.Web.UI.Page
 
         string NewReciept = Session["RecieptForPayment"].ToString(); // object --> string
         string txnDone = Session["ReceiptNoID"].ToString(); // object --> string
-        int i = db.insertQuery("Update RecieptEntry SET TransactionID=N'" + Request.QueryString["txnid"].ToString().Replace("'", "''") + "',TStatus='Failed',IsDeleted='n' where ReceiptNoID=" + txnDone + " and ReceiptNumber=" + NewReciept);
+        string i = db.insertQuery("Update RecieptEntry SET TransactionID=N'" + Request.QueryString["txnid"].ToString().Replace("'", "''") + "',TStatus='Failed',IsDeleted='n' where ReceiptNoID=" + txnDone + " and ReceiptNumber=" + NewReciept);
     }
 }

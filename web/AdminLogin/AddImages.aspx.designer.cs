@@ -1,0 +1,4 @@
+public partial class AdminLogin_AddImages {
+    protected global::System.Web.UI.WebControls.FileUpload FileUpload1;
+    protected global::System.Web.UI.WebControls.Repeater DataRepeater;
+}

@@ -1,0 +1,3 @@
+public partial class Failure {
+    protected global::System.Web.UI.WebControls.Label lblTranID;
+}
