@@ -5,6 +5,8 @@ cd "$(dirname "$0")"
 root=$(pwd)
 state="$root/.state"
 SQL_PORT=14330
+FASTCGI_PORT=19000
+WEB_PORT=18080
 
 wait_port() {
     for _ in $(seq 1 120); do
@@ -20,10 +22,16 @@ start_all() {
     mkdir -p "$state"
     dotnet build -v q DonationReceipt.csproj
     dotnet build -v q stubs/SqlServer/SqlServer.csproj
-    rm -f "$1"
+    [ "$1" = "$state/test.db" ] && rm -f "$1"
     dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll "$SQL_PORT" "$1" "$root/db" > "$state/sqlserver.log" 2>&1 &
     echo $! > "$state/pids"
     wait_port "$SQL_PORT"
+    fastcgi-mono-server4 /applications=/:"$root/web" /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$state/fastcgi.log" 2>&1 &
+    echo $! >> "$state/pids"
+    wait_port "$FASTCGI_PORT"
+    nginx -p "$root" -c "$root/nginx.conf" -g "daemon off;" &
+    echo $! >> "$state/pids"
+    wait_port "$WEB_PORT"
 }
 
 stop_all() {
@@ -39,6 +47,12 @@ test)
     trap stop_all EXIT
     start_all "$state/test.db"
     dotnet test tests/Tests.csproj
+    ;;
+start)
+    trap stop_all EXIT
+    start_all "$state/site.db"
+    echo "The site is at http://127.0.0.1:$WEB_PORT/ (admin: http://127.0.0.1:$WEB_PORT/AdminLogin/SignIN.aspx); Ctrl-C stops it."
+    wait
     ;;
 *)
     echo "usage: ./site.sh install | test | start" >&2

@@ -32,7 +32,7 @@ public partial class AdminLogin_AddImages : System.Web.UI.Page
         }
         catch (Exception)
         {
-            Response.Redirect("LoginPage.aspx");
+            Response.Redirect("SignIN.aspx");
         }
     }
     public void BindDT()

@@ -20,7 +20,7 @@ public partial class AdminLogin_CompanyMaster : System.Web.UI.Page
             {
                 if (Session.Keys.Count <= 1 || Context.Session["UserName"] == null)
                 {
-                    Response.Redirect("LoginPage.aspx");
+                    Response.Redirect("SignIN.aspx");
                 }
                 if (Context.Session["UserName"] != null)
                 {

@@ -19,7 +19,7 @@ public partial class AdminLogin_AddImagesGallery : System.Web.UI.Page
             {
                 if (Session["UserID"].ToString() == null)
                 {
-                    Response.Redirect("SignIn.aspx");
+                    Response.Redirect("SignIN.aspx");
                 }
                 else
                 {
@@ -35,7 +35,7 @@ public partial class AdminLogin_AddImagesGallery : System.Web.UI.Page
         }
         catch(Exception ex)
         {
-            Response.Redirect("SignIn.aspx");
+            Response.Redirect("SignIN.aspx");
         }
     }
 
