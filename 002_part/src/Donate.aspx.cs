@@ -171,7 +171,7 @@ public partial class Donate : System.Web.UI.Page
         }
         
         string a = objUtil.ValidateNumber(txtAmt);
-        if (a == "" || a == "0")
+        if (a != "" || txtAmt.Text == "0")
         {
             er = 1;
             msg += "Amount, ";
@@ -456,6 +456,15 @@ public partial class Donate : System.Web.UI.Page
 
                 DataTable result = objUtil.ProcedureCallForSelect("Proc_RecieptEntry", param);
                 string lastid = result.Rows[0][0].ToString();
+                Session["amount"] = txtAmt.Text;
+                Session["firstname"] = txtName.Text;
+                Session["emailID"] = txtEmailID.Text;
+                Session["phone"] = txtMobNo.Text;
+                Session["productType"] = ddlReceiptType.SelectedItem.Text;
+                Session["ReceiptNoID"] = lblId.Text;
+                Session["RecieptForPayment"] = txtReceiptNo.Text;
+                Session["AutoGenerateID"] = lastid;
+                Response.Redirect("Payment.aspx");
                 
             }
         }

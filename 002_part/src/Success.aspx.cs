@@ -21,7 +21,7 @@ public partial class Success : System.Web.UI.Page
         {
             string txnid = Session["txnid"].ToString();
             lblTranID.Text = "Transaction with ID " + txnid + " has been successfully completed.";
-            lblRecieptNo.Text = txnid.ToString().Replace("Reciept", "");
+            lblRecieptNo.Text = txnid.ToString().Substring(11, txnid.Length - 11);
             string RecieptEntryID = Session["AutoGenerateID"].ToString();
             long recieptEntryNo;
             if (long.TryParse(RecieptEntryID, out recieptEntryNo))

@@ -81,13 +81,13 @@ namespace IOC
         //dd/MM/yyyy -> yyyy-MM-dd
         public string dateDDMMYYYY_To_YYYYMMDD_Format(string date)
         {
-            return DateTime.ParseExact(date.Trim(), "d/M/yyyy", CultureInfo.InvariantCulture).ToString("yyyy-MM-dd");
+            return DateTime.ParseExact(date.Trim(), "d/M/yyyy", CultureInfo.InvariantCulture).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         //a date written with - or . -> dd/MM/yyyy
         public string dateDDMMYYYYY_Format(string date)
         {
-            return DateTime.ParseExact(date.Trim().Replace('-', '/').Replace('.', '/'), "d/M/yyyy", CultureInfo.InvariantCulture).ToString("dd/MM/yyyy");
+            return DateTime.ParseExact(date.Trim().Replace('-', '/').Replace('.', '/'), "d/M/yyyy", CultureInfo.InvariantCulture).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         }
 
         public static SqlCommand Procedure(string proc, params SqlParameter[] param)
