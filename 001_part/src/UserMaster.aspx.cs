@@ -22,7 +22,7 @@ public partial class AdminLogin_UserMaster : System.Web.UI.Page
 
         if(IsPostBack==true)
         {
-            txtPassword.Text = txtPassword.Attributes["txtPassword"];
+            if (txtPassword.Text == "") txtPassword.Text = txtPassword.Attributes["txtPassword"];
             return;
         }
        
@@ -31,6 +31,7 @@ public partial class AdminLogin_UserMaster : System.Web.UI.Page
             if(Session["UserType"].ToString()=="Admin")
             {
                 lblUserID.Text = Session["UserID"].ToString();
+                BindData();
             }
             else
             {
