@@ -125,7 +125,8 @@ CREATE TABLE tbl_EventsMaster (
 CREATE TABLE tbl_EventImages (
     SrNo int IDENTITY(1,1) PRIMARY KEY,
     EventID int,
-    ImageName nvarchar(300)
+    ImageName nvarchar(300),
+    ImgName AS (ImageName)
 );
 CREATE TABLE tbl_UploadImages (
     SrNo int IDENTITY(1,1) PRIMARY KEY,

@@ -9,6 +9,7 @@ using System.Text.RegularExpressions;
 public class SiteClient
 {
     public const string Root = "http://127.0.0.1:18080/";
+    public static readonly string WebRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../web"));
     readonly CookieContainer cookies = new CookieContainer();
     public Uri Url;
     public string Html;
@@ -72,7 +73,17 @@ public class SiteClient
             write("--" + boundary + "--\r\n");
             using (Stream s = req.GetRequestStream()) body.WriteTo(s);
         }
-        using (HttpWebResponse res = (HttpWebResponse)req.GetResponse())
+        HttpWebResponse response;
+        try
+        {
+            response = (HttpWebResponse)req.GetResponse();
+        }
+        catch (WebException e) when (e.Response != null)
+        {
+            string error = new StreamReader(e.Response.GetResponseStream()).ReadToEnd();
+            throw new Exception(url + ": " + WebUtility.HtmlDecode(Regex.Replace(Regex.Match(error, "<body.*", RegexOptions.Singleline).Value, "<[^>]*>|\\s+", " ")));
+        }
+        using (HttpWebResponse res = response)
         using (StreamReader r = new StreamReader(res.GetResponseStream(), Encoding.UTF8))
         {
             Url = res.ResponseUri;
@@ -121,6 +132,12 @@ public class SiteClient
     {
         Match m = Regex.Match(attrs, "\\b" + name + "=\"([^\"]*)\"");
         return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+    }
+
+    //the name of the button of this id in the repeater row that shows this text
+    public string ButtonBeside(string text, string id)
+    {
+        return Regex.Match(Html, Regex.Escape(text) + ".*?name=\"([^\"]*\\$" + id + ")\"", RegexOptions.Singleline).Groups[1].Value;
     }
 
     //the text of the element with this id (a label, a span), or the value of that input

@@ -115,7 +115,7 @@ public partial class AdminLogin_AddImagesGallery : System.Web.UI.Page
         string sno = lb.Text;
         DataTable dt = (DataTable)ViewState["dtFiles"];
         //delete from database and dt
-        foreach (DataRow row in dt.Select(sno))
+        foreach (DataRow row in dt.Select("SrNo='" + SqlText(sno) + "'"))
         {
             util.Delete("Delete from tbl_UploadImages where SrNo='" + SqlText(sno) + "' and ImgName='" + SqlText(name) + "'");
             deleteFile(row["ImgName"].ToString());

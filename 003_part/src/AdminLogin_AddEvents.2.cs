@@ -113,12 +113,12 @@ public partial class AdminLogin_AddEvents : System.Web.UI.Page
         string SrNo = l.Text;
 
         DataTable dt = (DataTable)ViewState["dtFiles"];
-        DataRow[] dr = dt.Select(SrNo);
+        DataRow[] dr = dt.Select("SrNo='" + SrNo.Replace("'", "''") + "'");
 
         foreach (DataRow d in dr)
         {
             util.Delete("Delete from tbl_EventImages where SrNo='" + SrNo.Replace("'", "''") + "' and ImgName='" + ImageName.Replace("'", "''") + "'");
-            deleteFile(d["ImgName"].ToString());
+            deleteFile(d["ImgNm"].ToString());
             d.Delete();
             dt.AcceptChanges();
         }

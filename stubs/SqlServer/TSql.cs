@@ -447,6 +447,9 @@ class Engine
         return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out l) ? l : (object)double.Parse(text, CultureInfo.InvariantCulture);
     }
 
+    // dates are read day first, as SET DATEFORMAT dmy does
+    static readonly CultureInfo DayMonthYear = new CultureInfo("en-GB");
+
     // the implicit conversion SQL Server makes from a sent value to the procedure parameter's type
     static object Coerce(object v, string type)
     {
@@ -458,7 +461,7 @@ class Engine
             if (type == "decimal" || type == "numeric" || type == "float" || type == "real" || type == "money") return System.Convert.ToDouble(Number(s));
             if (type.Contains("date"))
             {
-                return s == "" ? "1900-01-01" : Value(v is DateTime ? v : DateTime.Parse(s, CultureInfo.InvariantCulture));
+                return s == "" ? "1900-01-01" : Value(v is DateTime ? v : DateTime.Parse(s, DayMonthYear));
             }
         }
         catch (FormatException)

@@ -1,4 +1,4 @@
 public partial class AdminLogin_AddImagesGallery {
-    protected global::System.Web.UI.WebControls.FileUpload FileUpload1;
+    protected global::MonoCompat.FileUpload FileUpload1;
     protected global::System.Web.UI.WebControls.Repeater DataRepeater;
 }
