@@ -7,6 +7,7 @@ state="$root/.state"
 SQL_PORT=14330
 FASTCGI_PORT=19000
 WEB_PORT=18080
+SMS_PORT=18090
 
 wait_port() {
     for _ in $(seq 1 120); do
@@ -26,6 +27,9 @@ start_all() {
     dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll "$SQL_PORT" "$1" "$root/db" > "$state/sqlserver.log" 2>&1 &
     echo $! > "$state/pids"
     wait_port "$SQL_PORT"
+    python3 stubs/SmsGateway/sms_gateway.py "$SMS_PORT" 500 > "$state/sms.log" 2>&1 &
+    echo $! >> "$state/pids"
+    wait_port "$SMS_PORT"
     fastcgi-mono-server4 /applications=/:"$root/web" /socket=tcp:127.0.0.1:$FASTCGI_PORT > "$state/fastcgi.log" 2>&1 &
     echo $! >> "$state/pids"
     wait_port "$FASTCGI_PORT"

@@ -47,11 +47,12 @@ public class ImageTests
     [Fact]
     public void UpdateEventsKeepsImagesInTheEventDateFolder()
     {
+        string folder = Path.Combine(SiteClient.WebRoot, "Images/EventImages/12-10-2026");
+        if (Directory.Exists(folder)) Directory.Delete(folder, true);
         SiteClient c = SiteClient.SignedIn();
         c.Get("UpdateEvents.aspx");
         c.Post("btnUploadImage", new Dictionary<string, string> { { "txtEventDate", "12/10/2026" } }, Upload("FileUpload1", "garba-1.png"));
         c.Post("btnUploadImage", null, Upload("FileUpload1", "garba-2.png"));
-        string folder = Path.Combine(SiteClient.WebRoot, "Images/EventImages/12-10-2026");
         Assert.True(File.Exists(Path.Combine(folder, "garba-1.png")));
         c.Post(c.ButtonBeside("garba-1.png", "btnDeleteImage"));
         Assert.False(File.Exists(Path.Combine(folder, "garba-1.png")));

@@ -104,7 +104,7 @@ public class SiteClient
         {
             string a = m.Groups[1].Value;
             string type = Attr(a, "type") ?? "text", name = Attr(a, "name");
-            if (name == null || type == "submit" || type == "file" || a.Contains("disabled=\"disabled\"")) continue;
+            if (name == null || type == "submit" || type == "button" || type == "file" || a.Contains("disabled=\"disabled\"")) continue;
             if ((type == "checkbox" || type == "radio") && !a.Contains("checked=\"checked\"")) continue;
             form[name] = Attr(a, "value") ?? (type == "checkbox" ? "on" : "");
         }
@@ -138,6 +138,18 @@ public class SiteClient
     public string ButtonBeside(string text, string id)
     {
         return Regex.Match(Html, Regex.Escape(text) + ".*?name=\"([^\"]*\\$" + id + ")\"", RegexOptions.Singleline).Groups[1].Value;
+    }
+
+    //the name of the button showing this value in the grid row that has a cell of this text
+    public string RowButton(string cell, string value)
+    {
+        foreach (Match row in Regex.Matches(Html, "<tr.*?</tr>", RegexOptions.Singleline))
+        {
+            if (!row.Value.Contains("<td>" + cell + "</td>")) continue;
+            Match button = Regex.Match(row.Value, "value=\"" + value + "\" onclick=\"javascript:__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\\)");
+            return button.Groups[1].Value + "|" + button.Groups[2].Value;
+        }
+        return null;
     }
 
     //the text of the element with this id (a label, a span), or the value of that input

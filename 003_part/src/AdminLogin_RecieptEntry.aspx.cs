@@ -28,7 +28,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             ss = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(uriString);
             ss.Method = "POST";
             ss.GetRequestStream();
-            ss.GetResponse();
+            ss.GetResponse().Close();
 
             using (System.Net.WebResponse response = System.Net.WebRequest.Create(uriString).GetResponse())
             using (System.IO.StreamReader r = new System.IO.StreamReader(response.GetResponseStream()))
@@ -235,7 +235,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             myHttpWebRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create("http://smpp.sms-gateway.example/http-tokenkeyapi.php?authentic-key=YOUR_AUTH_KEY&senderid=YOUR_SENDER_ID&route=4&unicode=2&number=" + mob + "&message=" + message1 + "&templateid=YOUR_TEMPLATE_ID");
             myHttpWebRequest.Method = "POST";
             myHttpWebRequest.GetRequestStream();
-            myHttpWebRequest.GetResponse();
+            myHttpWebRequest.GetResponse().Close();
         }
         catch (SystemException)
         {
