@@ -46,12 +46,25 @@ public class SiteClient
         return Send(new Uri(Url, action), form, files ?? new Dictionary<string, string>());
     }
 
-    string Send(Uri url, Dictionary<string, string> form, Dictionary<string, string> files)
+    //calls a script service method with a JSON body, in this client's session; answers the JSON
+    public string Call(string path, string json)
+    {
+        return Send(new Uri(new Uri(Root), path), null, null, json);
+    }
+
+    string Send(Uri url, Dictionary<string, string> form, Dictionary<string, string> files, string json = null)
     {
         HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
         req.CookieContainer = cookies;
         req.Proxy = null;
-        if (form != null)
+        if (json != null)
+        {
+            req.Method = "POST";
+            req.ContentType = "application/json; charset=utf-8";
+            byte[] data = Encoding.UTF8.GetBytes(json);
+            using (Stream s = req.GetRequestStream()) s.Write(data, 0, data.Length);
+        }
+        else if (form != null)
         {
             string boundary = "----test" + Guid.NewGuid().ToString("N");
             req.Method = "POST";
