@@ -329,7 +329,7 @@ class Engine
             catch (ReturnSignal) { }
             catch (Exception e) when (e is SqliteException || e is TSqlException)
             {
-                results.Add(new Result { Error = e is SqliteException s ? s.Message.Replace("SQLite Error " + s.SqliteErrorCode + ": ", "") : e.Message });
+                results.Add(Failure(e));
             }
         }
         return results;
@@ -364,10 +364,15 @@ class Engine
             catch (ReturnSignal) { }
             catch (Exception e) when (e is SqliteException || e is TSqlException)
             {
-                results.Add(new Result { Error = e is SqliteException s ? s.Message.Replace("SQLite Error " + s.SqliteErrorCode + ": ", "") : e.Message });
+                results.Add(Failure(e));
             }
         }
         return results;
+    }
+
+    static Result Failure(Exception e)
+    {
+        return new Result { Error = e is SqliteException s ? s.Message.Replace("SQLite Error " + s.SqliteErrorCode + ": ", "") : e.Message };
     }
 
     void Run(Node n, Dictionary<string, object> vars, List<Result> results)
