@@ -22,28 +22,28 @@ namespace EncryptionHelper
         public static string Encrypt(string clearText)
         {
             using (Aes aes = Create())
-            using (MemoryStream ms = new MemoryStream())
             {
-                using (CryptoStream cs = new CryptoStream(ms, aes.CreateEncryptor(), CryptoStreamMode.Write))
-                {
-                    byte[] bytes = Encoding.Unicode.GetBytes(clearText);
-                    cs.Write(bytes, 0, bytes.Length);
-                }
-                return Convert.ToBase64String(ms.ToArray());
+                return Convert.ToBase64String(Transform(aes.CreateEncryptor(), Encoding.Unicode.GetBytes(clearText)));
             }
         }
 
         public static string Decrypt(string cipherText)
         {
             using (Aes aes = Create())
+            {
+                return Encoding.Unicode.GetString(Transform(aes.CreateDecryptor(), Convert.FromBase64String(cipherText)));
+            }
+        }
+
+        static byte[] Transform(ICryptoTransform transform, byte[] bytes)
+        {
             using (MemoryStream ms = new MemoryStream())
             {
-                using (CryptoStream cs = new CryptoStream(ms, aes.CreateDecryptor(), CryptoStreamMode.Write))
+                using (CryptoStream cs = new CryptoStream(ms, transform, CryptoStreamMode.Write))
                 {
-                    byte[] bytes = Convert.FromBase64String(cipherText);
                     cs.Write(bytes, 0, bytes.Length);
                 }
-                return Encoding.Unicode.GetString(ms.ToArray());
+                return ms.ToArray();
             }
         }
     }

@@ -37,13 +37,7 @@ namespace IOC
         {
             try
             {
-                using (SqlConnection con = new SqlConnection(ConnectionString))
-                {
-                    SqlCommand cmd = Procedure(proc, param);
-                    cmd.Connection = con;
-                    con.Open();
-                    return cmd.ExecuteNonQuery();
-                }
+                return Execute(Procedure(proc, param));
             }
             catch (SqlException)
             {
@@ -58,7 +52,7 @@ namespace IOC
 
         public DataTable getUsingStoredProc(string proc)
         {
-            return Fill(Procedure(proc, new SqlParameter[0]));
+            return Fill(Procedure(proc));
         }
 
         public string getIpAddress()
@@ -109,11 +103,11 @@ namespace IOC
             return dt;
         }
 
-        public static int Execute(string query)
+        public static int Execute(SqlCommand cmd)
         {
             using (SqlConnection con = new SqlConnection(ConnectionString))
-            using (SqlCommand cmd = new SqlCommand(query, con))
             {
+                cmd.Connection = con;
                 con.Open();
                 return cmd.ExecuteNonQuery();
             }

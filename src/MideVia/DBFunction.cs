@@ -13,7 +13,7 @@ namespace MideVia.classes
         {
             try
             {
-                Util.Execute(query);
+                Util.Execute(new SqlCommand(query));
                 return " Successfull";
             }
             catch (SqlException)

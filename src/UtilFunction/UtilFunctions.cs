@@ -15,12 +15,12 @@ namespace UtilFunction
 
         public int Insert(string query)
         {
-            return Util.Execute(query);
+            return Util.Execute(new SqlCommand(query));
         }
 
         public int Delete(string query)
         {
-            return Util.Execute(query);
+            return Util.Execute(new SqlCommand(query));
         }
 
         public DataTable ProcedureCallForSelect(string proc, SqlParameter[] param)

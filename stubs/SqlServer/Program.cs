@@ -51,7 +51,7 @@ class TdsSession
                 {
                     case 0x12: Prelogin(w); break;
                     case 0x10: Login(message, w); break;
-                    case 0x01: Send(engine.Batch(Encoding.Unicode.GetString(message, Headers(message), message.Length - Headers(message))), w, false); break;
+                    case 0x01: Send(engine.Batch(Encoding.Unicode.GetString(message).Substring(Headers(message) / 2)), w, false); break;
                     case 0x03: Rpc(message, w); break;
                     default: w.Done(0x20, 0, 0, 0xFD); break;
                 }
