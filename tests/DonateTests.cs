@@ -32,6 +32,7 @@ public class DonateTests
         ReceiptTypes();
         SiteClient c = new SiteClient();
         c.Get("Donate.aspx?a=p");
+        Assert.Equal("text/html; charset=utf-8", c.ContentType);
         Assert.Equal("प्रसाद", Selected(c.Html, "ddlReceiptType"));
         Assert.Matches("<option[^>]*>----Select----</option>\\s*<option", c.Html);
         Assert.DoesNotContain("Office only", c.Html);
