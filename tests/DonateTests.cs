@@ -34,6 +34,7 @@ public class DonateTests
         c.Get("Donate.aspx?a=p");
         Assert.Equal("text/html; charset=utf-8", c.ContentType);
         Assert.Equal("प्रसाद", Selected(c.Html, "ddlReceiptType"));
+        Assert.Equal("100", c.Text("txtAmt"));
         Assert.Matches("<option[^>]*>----Select----</option>\\s*<option", c.Html);
         Assert.DoesNotContain("Office only", c.Html);
         Assert.Equal("अभिषेक", Selected(c.Get("Donate.aspx?a=a"), "ddlReceiptType"));

@@ -50,6 +50,7 @@ public partial class Donate : System.Web.UI.Page
                     ddlReceiptType.ClearSelection();
                     ddlReceiptType.Items.FindByText("बांधकाम देणगी").Selected = true;
                 }
+                ddlReceiptType_SelectedIndexChanged(ddlReceiptType, EventArgs.Empty);
 
             }
         }
