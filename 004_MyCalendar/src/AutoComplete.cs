@@ -30,7 +30,7 @@ public class AutoComplete : System.Web.Services.WebService
         con.Open();
         SqlDataAdapter da = new SqlDataAdapter();
         da.SelectCommand = cmd;
-        da.Fill(ds);
+        try { da.Fill(ds); } catch { con.Close(); throw; }
         string[] str = new string[ds.Tables[0].Rows.Count];
         int i = 0;
         try
@@ -64,7 +64,7 @@ public class AutoComplete : System.Web.Services.WebService
         con.Open();
         SqlDataAdapter da = new SqlDataAdapter();
         da.SelectCommand = cmd;
-        da.Fill(ds);
+        try { da.Fill(ds); } catch { con.Close(); throw; }
         string[] str = new string[ds.Tables[0].Rows.Count];
         int i = 0;
         try
@@ -96,7 +96,7 @@ public class AutoComplete : System.Web.Services.WebService
         con.Open();
         SqlDataAdapter da = new SqlDataAdapter();
         da.SelectCommand = cmd;
-        da.Fill(ds);
+        try { da.Fill(ds); } catch { con.Close(); throw; }
         string[] str = new string[ds.Tables[0].Rows.Count];
         int i = 0;
         try
@@ -158,7 +158,7 @@ public class AutoComplete : System.Web.Services.WebService
         con.Open();
         SqlDataAdapter da = new SqlDataAdapter();
         da.SelectCommand = cmd;
-        da.Fill(ds);
+        try { da.Fill(ds); } catch { con.Close(); throw; }
         string[] str = new string[ds.Tables[0].Rows.Count];
         int i = 0;
         try
@@ -191,7 +191,7 @@ public class AutoComplete : System.Web.Services.WebService
         con.Open();
         SqlDataAdapter da = new SqlDataAdapter();
         da.SelectCommand = cmd;
-        da.Fill(ds);
+        try { da.Fill(ds); } catch { con.Close(); throw; }
         string[] str = new string[ds.Tables[0].Rows.Count];
         int i = 0;
         try
@@ -224,7 +224,7 @@ public class AutoComplete : System.Web.Services.WebService
         con.Open();
         SqlDataAdapter da = new SqlDataAdapter();
         da.SelectCommand = cmd;
-        da.Fill(ds);
+        try { da.Fill(ds); } catch { con.Close(); throw; }
         string[] str = new string[ds.Tables[0].Rows.Count];
         int i = 0;
         try
@@ -257,7 +257,7 @@ public class AutoComplete : System.Web.Services.WebService
         con.Open();
         SqlDataAdapter da = new SqlDataAdapter();
         da.SelectCommand = cmd;
-        da.Fill(ds);
+        try { da.Fill(ds); } catch { con.Close(); throw; }
         string[] str = new string[ds.Tables[0].Rows.Count];
         int i = 0;
         try
@@ -294,7 +294,7 @@ public class AutoComplete : System.Web.Services.WebService
         con.Open();
         SqlDataAdapter da = new SqlDataAdapter();
         da.SelectCommand = cmd;
-        da.Fill(ds);
+        try { da.Fill(ds); } catch { con.Close(); throw; }
         string[] str = new string[ds.Tables[0].Rows.Count];
         int i = 0;
         try
@@ -329,7 +329,7 @@ public class AutoComplete : System.Web.Services.WebService
         con.Open();
         SqlDataAdapter da = new SqlDataAdapter();
         da.SelectCommand = cmd;
-        da.Fill(ds);
+        try { da.Fill(ds); } catch { con.Close(); throw; }
         string[] str = new string[ds.Tables[0].Rows.Count];
         int i = 0;
         try

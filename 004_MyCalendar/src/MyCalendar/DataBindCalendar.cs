@@ -26,7 +26,7 @@ using System.ComponentModel;
                 }
                 else //if the date cannot be parsed set to default
                 {
-                    this.SelectedDate = System.DateTime.Now;
+                    this.SelectedDate = System.DateTime.Today;
                 }
             }
         }
