@@ -55,10 +55,13 @@ public class DonateTests
         Assert.Contains("Transaction Id", c.Text("EmptyMsg"));
         Assert.Equal("no", dbf.selectSingle("select Name from RecieptEntry where ReceiptTypeID=901"));
 
-        c.Post("btnPay", new Dictionary<string, string> { { "txtName", "Sunita" }, { "txtTransaction", "UPI-7781" }, { "txtMobNo", "9800000001" } });
+        c.Post("btnPay", new Dictionary<string, string> { { "txtName", "Sunita" }, { "txtTransaction", "UPI-7781" }, { "txtDateOf", "31/02/2026" } });
+        Assert.Equal("Receipt Entry Unsuccessful", c.Text("lblMsg"));
+        c.Post("btnPay", new Dictionary<string, string> { { "txtName", "Sunita" }, { "txtTransaction", "UPI-7781" }, { "txtMobNo", "9800000001" }, { "txtDateOf", from } });
         Assert.Contains("alert('Receipt Entry Successfull.", c.Html);
         Assert.Equal("Sunita|300|UPI-7781|5001|" + DateTime.Today.ToString("yyyy-MM-dd") + "|" + DateTime.Today.AddDays(2).ToString("yyyy-MM-dd"),
             dbf.selectSingle("select Name + '|' + convert(varchar(10), Amount) + '|' + TransactionID + '|' + convert(varchar(10), ReceiptNumber) + '|' + convert(varchar(10), PoojaDate) + '|' + convert(varchar(10), PoojaDateTo) from RecieptEntry where ReceiptTypeID=901"));
+        Assert.InRange(DateTime.Parse(dbf.selectSingle("select EntryDateTime from RecieptEntry where ReceiptTypeID=901")), DateTime.Now.AddMinutes(-5), DateTime.Now);
     }
 
     [Fact]
@@ -66,6 +69,11 @@ public class DonateTests
     {
         ReceiptTypes();
         SiteClient c = new SiteClient();
+        c.Get("Donate.aspx");
+        c.Post("ddlReceiptType|", new Dictionary<string, string> { { "ddlReceiptType", "901" } });
+        c.Post("btnPayNow", new Dictionary<string, string> { { "txtName", "Kiran" }, { "txtTransaction", "pending" }, { "txtDateOf", "31/02/2026" } });
+        Assert.Equal("Receipt Entry Unsuccessful", c.Text("lblMsg"));
+        c = new SiteClient();
         c.Get("Donate.aspx");
         c.Post("ddlReceiptType|", new Dictionary<string, string> { { "ddlReceiptType", "902" } });
         c.Post("btnPayNow", new Dictionary<string, string> { { "txtName", "Kiran" }, { "txtAmt", "251" }, { "txtMobNo", "9800000002" }, { "txtEmailID", "kiran@example.org" }, { "txtTransaction", "pending" } });
@@ -83,6 +91,9 @@ public class DonateTests
         Assert.Equal("251", c.Text("lblAmount"));
         Assert.Equal("9800000002", c.Text("lblMobileNo"));
         Assert.Equal("Kiran", dbf.selectSingle("select Name from RecieptEntry where ReceiptNoID=" + id));
+        c.Get("Success.aspx");
+        Assert.Equal(id, c.Text("lblRecieptNo"));
+        Assert.Equal("1", dbf.selectSingle("select count(*) from RecieptEntry where ReceiptNoID=" + id));
 
         c.Get("Failure.aspx?txnid=Reciept1234" + id);
         Assert.Equal("Transaction with ID :- Reciept1234" + id + " has been failed.", c.Text("lblTranID"));

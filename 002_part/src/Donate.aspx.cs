@@ -17,6 +17,8 @@ public partial class Donate : System.Web.UI.Page
 {
     private Util objUtil = new Util();
     private DBFunction dbf=new DBFunction();
+    //held from reading the next receipt number to the insert that takes it, so two donors never get the same one
+    private static readonly object receiptNumberLock = new object();
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -301,34 +303,38 @@ public partial class Donate : System.Web.UI.Page
                 }
 
 
-                getMax(ddlReceiptType.SelectedValue);
-                string n = "n";
-                SqlParameter[] param = new SqlParameter[21];
-                param[0] = new SqlParameter("@QueryType", "Insert");
-                param[1] = new SqlParameter("@ReceiptNoID", Convert.ToInt32(lblId.Text));
-                param[2] = new SqlParameter("@ReceiptTypeID", ddlReceiptType.SelectedValue);
-                param[3] = new SqlParameter("@ReceiptNumber", txtReceiptNo.Text);
-                param[4] = new SqlParameter("@Name", txtName.Text);
-                param[5] = new SqlParameter("@ReceivedDate", objUtil.getDateYYMMDD(txtDate.Text));
-                param[6] = new SqlParameter("@Amount", txtAmt.Text);
-                param[7] = new SqlParameter("@RecieverName", txtRcvrname.Text);
-                param[8] = new SqlParameter("@IsDeleted", n);
-                param[9] = new SqlParameter("@EntryDateTime", DateTime.Now.ToString("yyyy/MM/dd hh:mm:ss.s"));
-                param[10] = new SqlParameter("@PoojaDate", dt);
-                param[11] = new SqlParameter("@MobileNo", txtMobNo.Text);
-                param[12] = new SqlParameter("@Address", txtAddress.Text);
-                param[13] = new SqlParameter("@PoojaDateTo", dtto);
-                param[14] = new SqlParameter("@EMailID", txtEmailID.Text);
-                param[15] = new SqlParameter("@YearID", Convert.ToInt32(lblYear.Text));
-                param[16] = new SqlParameter("@ipAddress", objUtil.getIpAddress());
-                param[17] = new SqlParameter("@Remarks", txtRemarks.Text);
-                param[18] = new SqlParameter("@PayMode", drpPayMode.SelectedItem.Text);
-                param[19] = new SqlParameter("@Whenn", drpWhen.SelectedItem.Text);
-                param[20] = new SqlParameter("@TransactionID", txtTransaction.Text);
+                int a;
+                lock (receiptNumberLock)
+                {
+                    getMax(ddlReceiptType.SelectedValue);
+                    string n = "n";
+                    SqlParameter[] param = new SqlParameter[21];
+                    param[0] = new SqlParameter("@QueryType", "Insert");
+                    param[1] = new SqlParameter("@ReceiptNoID", Convert.ToInt32(lblId.Text));
+                    param[2] = new SqlParameter("@ReceiptTypeID", ddlReceiptType.SelectedValue);
+                    param[3] = new SqlParameter("@ReceiptNumber", txtReceiptNo.Text);
+                    param[4] = new SqlParameter("@Name", txtName.Text);
+                    param[5] = new SqlParameter("@ReceivedDate", objUtil.getDateYYMMDD(txtDate.Text));
+                    param[6] = new SqlParameter("@Amount", txtAmt.Text);
+                    param[7] = new SqlParameter("@RecieverName", txtRcvrname.Text);
+                    param[8] = new SqlParameter("@IsDeleted", n);
+                    param[9] = new SqlParameter("@EntryDateTime", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.f"));
+                    param[10] = new SqlParameter("@PoojaDate", dt);
+                    param[11] = new SqlParameter("@MobileNo", txtMobNo.Text);
+                    param[12] = new SqlParameter("@Address", txtAddress.Text);
+                    param[13] = new SqlParameter("@PoojaDateTo", dtto);
+                    param[14] = new SqlParameter("@EMailID", txtEmailID.Text);
+                    param[15] = new SqlParameter("@YearID", Convert.ToInt32(lblYear.Text));
+                    param[16] = new SqlParameter("@ipAddress", objUtil.getIpAddress());
+                    param[17] = new SqlParameter("@Remarks", txtRemarks.Text);
+                    param[18] = new SqlParameter("@PayMode", drpPayMode.SelectedItem.Text);
+                    param[19] = new SqlParameter("@Whenn", drpWhen.SelectedItem.Text);
+                    param[20] = new SqlParameter("@TransactionID", txtTransaction.Text);
 
               
 
-                int a = objUtil.ProcedureCall("proc_tbl_ReceiptEntry", param);
+                    a = objUtil.ProcedureCall("proc_tbl_ReceiptEntry", param);
+                }
                 if (a < 0)
                 {
                     lblMsg.Text = "Receipt Entry Unsuccessful";
@@ -339,9 +345,9 @@ public partial class Donate : System.Web.UI.Page
                 }
             }
         }
-        catch (Exception ex)
+        catch (Exception)
         {
-            lblMsg.Text = ex.ToString();
+            lblMsg.Text = "Receipt Entry Unsuccessful";
         }
 
 
@@ -379,6 +385,7 @@ public partial class Donate : System.Web.UI.Page
             request.Method = "POST";
             Stream myRequestStream = request.GetRequestStream();
             WebResponse response = request.GetResponse();
+            myRequestStream.Close(); response.Close();
         }
         catch (SystemException e2)
         {
@@ -442,7 +449,7 @@ public partial class Donate : System.Web.UI.Page
                 param[6] = new SqlParameter("@Amount", txtAmt.Text);
                 param[7] = new SqlParameter("@RecieverName", txtRcvrname.Text);
                 param[8] = new SqlParameter("@IsDeleted", n);
-                param[9] = new SqlParameter("@EntryDateTime", DateTime.Now.ToString("yyyy/MM/dd hh:mm:ss.s"));
+                param[9] = new SqlParameter("@EntryDateTime", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.f"));
                 param[10] = new SqlParameter("@PoojaDate", dt);
                 param[11] = new SqlParameter("@MobileNo", txtMobNo.Text);
                 param[12] = new SqlParameter("@Address", txtAddress.Text);
@@ -471,7 +478,7 @@ public partial class Donate : System.Web.UI.Page
         }
         catch(Exception ex)
         {
-
+            lblMsg.Text = "Receipt Entry Unsuccessful";
         }
     }
 }

@@ -10,7 +10,7 @@ public partial class Failure : System.Web.UI.Page
     DBFunction db = new DBFunction();
     protected void Page_Load(object sender, EventArgs e)
     {
-        lblTranID.Text = "Transaction with ID :- "+ Request.QueryString["txnid"].ToString() +" has been failed.";
+        lblTranID.Text = "Transaction with ID :- "+ HttpUtility.HtmlEncode(Request.QueryString["txnid"].ToString()) +" has been failed.";
 
         string NewReciept = Session["RecieptForPayment"].ToString(); // object --> string
         string txnDone = Session["ReceiptNoID"].ToString(); // object --> string

@@ -22,11 +22,12 @@ public partial class Success : System.Web.UI.Page
             string txnid = Session["txnid"].ToString();
             lblTranID.Text = "Transaction with ID " + txnid + " has been successfully completed.";
             lblRecieptNo.Text = txnid.ToString().Substring(11, txnid.Length - 11);
-            string RecieptEntryID = Session["AutoGenerateID"].ToString();
+            string RecieptEntryID = Convert.ToString(Session["AutoGenerateID"]);
             long recieptEntryNo;
             if (long.TryParse(RecieptEntryID, out recieptEntryNo))
             {
                 db.insertQuery("INSERT INTO RecieptEntry(ReceiptNoID,ReceiptTypeID,ReceiptNumber,Name,ReceivedDate,Amount,RecieverName,IsDeleted,EntryDateTime,PoojaDate,MobileNo,Address,PoojaDateTo,EMailID,YearID,remarks,paymode,whenn) SELECT ReceiptNoID,ReceiptTypeID,ReceiptNumber,Name,ReceivedDate,Amount,RecieverName,IsDeleted,EntryDateTime,PoojaDate,MobileNo,Address,PoojaDateTo,EMailID,YearID,remarks,paymode,whenn FROM RecieptEntryTemp WHERE AutoGenerateID = " + recieptEntryNo);
+                Session.Remove("AutoGenerateID");
             }
 
             long recieptNo;
@@ -47,7 +48,7 @@ public partial class Success : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            lblMsg.Text = ex.ToString();
+            lblMsg.Text = "Transaction details not found";
         }
     }
 
@@ -90,9 +91,9 @@ public partial class Success : System.Web.UI.Page
 
             webRequest.Method = "POST";
 
-            webRequest.GetRequestStream();
+            webRequest.GetRequestStream().Close();
 
-            webRequest.GetResponse();
+            webRequest.GetResponse().Close();
 
         }
         catch (SystemException ex)
