@@ -66,7 +66,9 @@ public class ImageTests
         c.Get("UpdateEvents.aspx");
         c.Post(c.ButtonBeside("Navratri", "btnShowDetails"));
         Assert.Equal("Nine nights", c.Text("txtEventShortDetails"));
-        Assert.StartsWith("12-10-2026", c.Text("txtEventDate"));
+        Assert.Equal("12-10-2026", c.Text("txtEventDate"));
+        c.Post("btnUploadImage", null, Upload("FileUpload1", "garba-3.png"));
+        Assert.True(File.Exists(Path.Combine(folder, "garba-3.png")));
     }
 
     [Fact]

@@ -57,7 +57,7 @@ public class MasterTests
         string id = dbf.selectSingle("select ID from UserTable where UserName='priya'");
         System.Text.RegularExpressions.Match show = System.Text.RegularExpressions.Regex.Match(c.Html, "Priya</td>.*?name=\"([^\"]*btnShowDetails)\"", System.Text.RegularExpressions.RegexOptions.Singleline);
         c.Post(show.Groups[1].Value);
-        Assert.Equal("secret1", c.Text("txtPassword"));
+        Assert.DoesNotContain("secret1", c.Html);
         Assert.Equal(id, c.Text("lblID"));
         c.Post("btnSave", new Dictionary<string, string> { { "txtName", "Priya Joshi" } });
         Assert.Equal("Priya Joshi|User", dbf.selectSingle("select Name + '|' + UserType from UserTable where ID=" + id));
@@ -76,6 +76,8 @@ public class MasterTests
         Assert.Equal("Enter Start Year and End Year", c.Text("EmptyMsg"));
         c.Post("btnSave", new Dictionary<string, string> { { "txtStartYear", "2030" }, { "txtEndYear", "2032" } });
         Assert.Equal("Please check Start Year and End Year", c.Text("lblmsg"));
+        c.Post("btnSave", new Dictionary<string, string> { { "txtStartYear", "2O30" }, { "txtEndYear", "2031" } });
+        Assert.Equal("Please check Start Year and End Year", c.Text("lblmsg"));
         c.Post("btnSave", new Dictionary<string, string> { { "txtStartYear", "2030" }, { "txtEndYear", "2031" } });
         Assert.Equal("Year Added Successfully", c.Text("lblmsg"));
         Assert.Equal("2030-2031", dbf.selectSingle("select Year from YearMaster where ID=" + code));
@@ -83,8 +85,16 @@ public class MasterTests
         c.Get("YearMaster.aspx");
         c.Post("ddlYear|", new Dictionary<string, string> { { "ddlYear", code } });
         Assert.Equal("2030", c.Text("txtStartYear"));
+        c.Post("btnUpdate", new Dictionary<string, string> { { "txtStartYear", "2031" }, { "txtEndYear", "" } });
+        Assert.Equal("Please check Start Year and End Year", c.Text("lblmsg"));
         c.Post("btnUpdate", new Dictionary<string, string> { { "txtStartYear", "2031" }, { "txtEndYear", "2032" } });
         Assert.Equal("Year Updated Successfully", c.Text("lblmsg"));
         Assert.Equal("2031-2032", dbf.selectSingle("select Year from YearMaster where ID=" + code));
+
+        //the session has ended: a postback of the page saves nothing and goes to sign in
+        SiteClient expired = new SiteClient { Url = c.Url, Html = c.Html };
+        expired.Post("btnSave", new Dictionary<string, string> { { "txtStartYear", "2040" }, { "txtEndYear", "2041" } });
+        Assert.EndsWith("/SignIN.aspx", expired.Url.AbsolutePath);
+        Assert.Equal("no", dbf.selectSingle("select Year from YearMaster where Year='2040-2041'"));
     }
 }

@@ -146,6 +146,17 @@ public class ReceiptTests
         c.Get("RecieptEntryReport.aspx");
         c.Post("ddlReceiptType|", new Dictionary<string, string> { { "ddlReceiptType", "901" } });
         Assert.Equal("Date of प्रसाद", c.Text("lblDateOf"));
+
+        //a user's export, like the user's report, leaves deleted receipts out
+        string today = DateTime.Today.ToString("yyyy-MM-dd");
+        dbf.insertQuery(columns + "(9104, 902, 7104, N'Omkar', '" + today + "', 104, N'Clerk A', 'y', null, N'')");
+        dbf.insertQuery(columns + "(9105, 902, 7105, N'Prakash', '" + today + "', 105, N'Clerk A', 'n', null, N'')");
+        dbf.insertQuery("insert into UserTable (Name, UserName, Password, UserType) values (N'Clerk C', N'clerkc', N'" + EncryptionHelper.EncryptionHelper.Encrypt("clerk1") + "', N'User')");
+        SiteClient user = SiteClient.SignedIn("clerkc", "clerk1");
+        user.Get("RecieptEntryReport.aspx");
+        user.Post("btnPrint", new Dictionary<string, string> { { "ddlReceiptType", "902" } });
+        Assert.Contains("<td>Prakash</td>", user.Html);
+        Assert.DoesNotContain("Omkar", user.Html);
     }
 
     [Fact]

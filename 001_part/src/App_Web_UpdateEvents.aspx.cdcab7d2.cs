@@ -18,6 +18,8 @@ public partial class AdminLogin_UpdateEvents : System.Web.UI.Page
     {
         try
         {
+            if (Session["UserID"] == null)
+                Response.Redirect("SignIN.aspx");
             if (!IsPostBack)
             {
                 if (Session["UserID"].ToString() == null)
@@ -53,7 +55,7 @@ public partial class AdminLogin_UpdateEvents : System.Web.UI.Page
     {
         DataTable dtFiles = (DataTable)ViewState["dtFiles"];
         string savePath = Server.MapPath("~/Images/EventImages/" + txtEventDate.Text.Replace('/', '-') + "/");
-        if (FileUpload1.HasFile && IsInsideFolder(Server.MapPath("~/Images/EventImages/"), savePath + FileUpload1.FileName))
+        if (FileUpload1.HasFile && util.IsImageFile(FileUpload1.FileName) && IsInsideFolder(Server.MapPath("~/Images/EventImages/"), savePath + FileUpload1.FileName))
         {
             if (!Directory.Exists(savePath))
             {
@@ -115,7 +117,7 @@ public partial class AdminLogin_UpdateEvents : System.Web.UI.Page
 
         foreach (DataRow dr in dr1)
         {
-            util.Delete(@"Delete from tbl_EventImages where SrNo='" + srno.Replace("'", "''") + "' and ImgName='" + filename.Replace("'", "''") + "'");
+            util.Delete("Delete from tbl_EventImages where EventID=@EventID and ImageName=@ImageName", new SqlParameter("@EventID", lblEventID.Text), new SqlParameter("@ImageName", filename));
             deleteFile(dr["ImgName"].ToString());
             dr.Delete();
             dtFiles.AcceptChanges();
@@ -164,7 +166,7 @@ public partial class AdminLogin_UpdateEvents : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterClientScriptBlock((Page)this, this.GetType(), "alertMessage", "alert('"+ex.Message+"')", true);
+            ScriptManager.RegisterClientScriptBlock((Page)this, this.GetType(), "alertMessage", "alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "')", true);
         }
     }
     public void getData(string EventID)
@@ -174,7 +176,7 @@ public partial class AdminLogin_UpdateEvents : System.Web.UI.Page
         {
             txtEventName.Text = dr["EventName"].ToString();
             txtEventDetails.Text = dr["EventDetails"].ToString();
-            txtEventDate.Text = Convert.ToDateTime(dr["EventDate"].ToString().Substring(0, 10)).ToString();
+            txtEventDate.Text = Convert.ToDateTime(dr["EventDate"]).ToString("dd/MM/yyyy");
             lblEventID.Text = dr["EventID"].ToString();
             txtEventShortDetails.Text = dr["EventShortDetails"].ToString();
             btnSave.Text = "Update";

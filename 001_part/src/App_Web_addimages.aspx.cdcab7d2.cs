@@ -16,6 +16,8 @@ public partial class AdminLogin_AddImages : System.Web.UI.Page
     {
         try
         {
+            if (Session["UserID"] == null)
+                Response.Redirect("SignIN.aspx");
             if (!IsPostBack)
             {
                 if (Session["UserID"].ToString() == null)
@@ -50,7 +52,7 @@ public partial class AdminLogin_AddImages : System.Web.UI.Page
         DataTable dtFiles = (DataTable)ViewState["dtFiles"];
         string savePath = Server.MapPath("~/Images/");
         string tbPath = "~/Images/" + FileUpload1.FileName;
-        if (FileUpload1.HasFile && IsInsideFolder(savePath, savePath + FileUpload1.FileName))
+        if (FileUpload1.HasFile && util.IsImageFile(FileUpload1.FileName) && IsInsideFolder(savePath, savePath + FileUpload1.FileName))
         {
             if (!Directory.Exists(savePath))
             {

@@ -16,16 +16,16 @@ public partial class AdminLogin_CompanyMaster : System.Web.UI.Page
     {
         try
         {
+            if (Session.Keys.Count <= 1 || Context.Session["UserName"] == null)
+            {
+                Response.Redirect("SignIN.aspx");
+            }
             if (!IsPostBack)
             {
-                if (Session.Keys.Count <= 1 || Context.Session["UserName"] == null)
-                {
-                    Response.Redirect("SignIN.aspx");
-                }
                 if (Context.Session["UserName"] != null)
                 {
-                    lblUserID.Text = Session["UserID"].ToString();
                     btnShow_Click(sender, e);
+                    lblUserID.Text = Session["UserID"].ToString();
                 }
             }
         }
@@ -130,7 +130,7 @@ public partial class AdminLogin_CompanyMaster : System.Web.UI.Page
     }
     protected void btnFooterLogo_Click(object sender, EventArgs e)
     {
-        if (UploadFooterLogo.HasFile)
+        if (UploadFooterLogo.HasFile && util.IsImageFile(UploadFooterLogo.FileName))
         {
             string savePath = Server.MapPath("~/CompanyImages/");
             string tbPath = "~/CompanyImages/" + UploadFooterLogo.FileName.ToString().Trim();
@@ -152,7 +152,7 @@ public partial class AdminLogin_CompanyMaster : System.Web.UI.Page
     }
     protected void btnHeaderLogo_Click(object sender, EventArgs e)
     {
-        if (UploadHeaderlogo.HasFile)
+        if (UploadHeaderlogo.HasFile && util.IsImageFile(UploadHeaderlogo.FileName))
         {
             string savePath = Server.MapPath("~/CompanyImages/");
             string tbPath = "~/CompanyImages/" + UploadHeaderlogo.FileName.ToString().Trim();

@@ -13,13 +13,13 @@ public partial class AdminLogin_ContactUsResponse : System.Web.UI.Page
     MideVia.classes.DBFunction dbf = new MideVia.classes.DBFunction();
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null || Session["UserName"].ToString() == "")
+        {
+            Response.Redirect("SignIN.aspx");
+            return;
+        }
         if (!IsPostBack)
         {
-            if (Session["UserName"] == null || Session["UserName"].ToString() == "")
-            {
-                Response.Redirect("SignIN.aspx");
-                return;
-            }
             txtReqID.Text = Request.QueryString["ID"].ToString().Trim();
             DataTable dtContacts = objUtil.Select("Select * from ContactUs where ID='" + txtReqID.Text.Replace("'", "''") + "' and Status<>'Read'");
             if (dtContacts.Rows.Count > 0)

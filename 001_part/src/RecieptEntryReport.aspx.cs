@@ -18,14 +18,13 @@ public partial class AdminLogin_RecieptEntryReport : System.Web.UI.Page
     DBFunction dbf = new DBFunction();
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null || Session["UserName"].ToString() == "")
+        {
+            Response.Redirect("SignIN.aspx");
+            return;
+        }
         if (!IsPostBack)
         {
-            if (Session["UserName"] == null || Session["UserName"].ToString() == "")
-            {
-                Response.Redirect("SignIN.aspx");
-                return;
-            }
-
             DataTable dt = new DataTable();
             dt = objUtil.Select("Select RecieptType,RecieptID from ReceiptMaster where isDeleted<>'y'");
             ddlReceiptType.DataSource = dt;
@@ -243,6 +242,8 @@ public partial class AdminLogin_RecieptEntryReport : System.Web.UI.Page
         string sqlstr = "";
 
         sqlstr = "SELECT 0 as Sr,[ReceiptNoID], [ReceiptNumber],convert(varchar(20),[ReceivedDate],103) as [ReceivedDate], [RecieptType], [Name], [Amount], Address,MobileNo,EMailID,convert(varchar(20),[PoojaDate],103) as PoojaDate,convert(varchar(20),[PoojaDateTo],103) as ToPoojaDate,Remarks, [RecieverName],IsDeleted FROM [ReceiptView] where IsDeleted<>'.'";
+        if (Session["UserType"].ToString() != "Admin")
+            sqlstr = sqlquery(sqlstr, "IsDeleted<>'y'");
         string other = "";
 
         string Yes;
@@ -328,6 +329,13 @@ public partial class AdminLogin_RecieptEntryReport : System.Web.UI.Page
             lblDateOf.Text = "Date of " + ddlReceiptType.SelectedItem.ToString() + "";
             lblDateOf.Visible = true;
             txtPoojaFrom.Visible = true;
+            lblYes.Text = strdateOf;
+        }
+        else
+        {
+            lblDateOf.Visible = false;
+            txtPoojaFrom.Visible = false;
+            txtPoojaFrom.Text = "";
             lblYes.Text = strdateOf;
         }
 

@@ -22,7 +22,7 @@ public partial class AdminLogin_UserMaster : System.Web.UI.Page
 
         if(IsPostBack==true)
         {
-            if (txtPassword.Text == "") txtPassword.Text = txtPassword.Attributes["txtPassword"];
+            if (txtPassword.Text == "" && ViewState["Password"] != null) txtPassword.Text = EncryptionHelper.EncryptionHelper.Decrypt(ViewState["Password"].ToString());
             return;
         }
        
@@ -75,7 +75,7 @@ public partial class AdminLogin_UserMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('" + ex.Message + "')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('" + System.Web.HttpUtility.JavaScriptStringEncode(ex.Message) + "')", true);
         }
     }
   
@@ -96,7 +96,7 @@ public partial class AdminLogin_UserMaster : System.Web.UI.Page
             txtName.Text = rs["Name"].ToString();
             txtUserName.Text = rs["UserName"].ToString();
             txtPassword.Text = EncryptionHelper.EncryptionHelper.Decrypt(rs["Password"].ToString());
-            txtPassword.Attributes["txtPassword"] = txtPassword.Text;
+            ViewState["Password"] = rs["Password"].ToString();
             ddlUserType.ClearSelection();
             ddlUserType.Items.FindByText(rs["UserType"].ToString()).Selected = true;
             lblID.Text = rs["ID"].ToString();

@@ -16,13 +16,13 @@ public partial class AdminLogin_YearMaster : System.Web.UI.Page
    
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null || Session["UserName"].ToString() == "")
+        {
+            Response.Redirect("SignIN.aspx");
+            return;
+        }
         if(!IsPostBack)
         {
-            if (Session["UserName"] == null || Session["UserName"].ToString() == "")
-            {
-                Response.Redirect("SignIN.aspx");
-                return;
-            }
             if (Session["UserType"].ToString() == "Admin")
             {
 
@@ -62,7 +62,8 @@ public partial class AdminLogin_YearMaster : System.Web.UI.Page
     protected void btnUpdate_Click(object sender, EventArgs e)
     {
       
-            int StartYear = Convert.ToInt16(txtEndYear.Text) - Convert.ToInt16(txtStartYear.Text);
+            short startYear, endYear;
+            int StartYear = short.TryParse(txtEndYear.Text, out endYear) && short.TryParse(txtStartYear.Text, out startYear) ? endYear - startYear : 0;
             if (StartYear == 1)
             {
                 string year = txtStartYear.Text + "-" + txtEndYear.Text;
@@ -130,7 +131,8 @@ public partial class AdminLogin_YearMaster : System.Web.UI.Page
             return;
         }
        
-            int StartYear=Convert.ToInt16(txtEndYear.Text) - Convert.ToInt16(txtStartYear.Text);
+            short startYear, endYear;
+            int StartYear = short.TryParse(txtEndYear.Text, out endYear) && short.TryParse(txtStartYear.Text, out startYear) ? endYear - startYear : 0;
             if(StartYear==1)
             {
                 string year = txtStartYear.Text + "-" + txtEndYear.Text;

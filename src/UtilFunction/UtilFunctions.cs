@@ -1,5 +1,8 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using System.Web;
 using IOC;
 
 namespace UtilFunction
@@ -31,6 +34,20 @@ namespace UtilFunction
         public string getIpAddress()
         {
             return util.getIpAddress();
+        }
+
+        public int Delete(string query, params SqlParameter[] param)
+        {
+            SqlCommand cmd = new SqlCommand(query);
+            cmd.Parameters.AddRange(param);
+            return Util.Execute(cmd);
+        }
+
+        //an uploaded file must map to an image content type by its extension
+        public bool IsImageFile(string fileName)
+        {
+            string mimeType = MimeMapping.GetMimeMapping(Path.GetFileName(fileName ?? ""));
+            return mimeType != null && mimeType.StartsWith("image/", StringComparison.OrdinalIgnoreCase);
         }
 
         //numbers SrNo 1..n again after a row was deleted

@@ -7,7 +7,7 @@
     <h2>Users <asp:Label ID="lblID" runat="server" /></h2>
     <p>Name <asp:TextBox ID="txtName" runat="server" /></p>
     <p>User name <asp:TextBox ID="txtUserName" runat="server" /></p>
-    <p>Password <asp:TextBox ID="txtPassword" runat="server" /></p>
+    <p>Password <asp:TextBox ID="txtPassword" runat="server" TextMode="Password" /></p>
     <p>Type
         <asp:DropDownList ID="ddlUserType" runat="server">
             <asp:ListItem>Admin</asp:ListItem><asp:ListItem>User</asp:ListItem>
