@@ -18,6 +18,7 @@ public class ImageTests
     [Fact]
     public void AddEventsSavesUploadsDeletesAndShowsAnEvent()
     {
+        dbf.insertQuery("insert into tbl_EventImages (EventID, ImageName) values (0, N'other.png')");
         SiteClient c = SiteClient.SignedIn();
         c.Get("AddEvents.aspx");
         Assert.DoesNotContain("btnUploadImage", c.Html);
@@ -35,6 +36,11 @@ public class ImageTests
         Assert.DoesNotContain("diya-a.png", c.Html);
         Assert.Matches("lblSrNo[^>]*>1</span> diya-b.png", c.Html);
         c.Post("btnSave");
+        Assert.Equal("diya-b.png", dbf.selectSingle("select group_concat(ImageName) from tbl_EventImages where EventID=" + id));
+        c.Post("btnUploadImage", null, Upload("FileUpload1", "diya-c.png"));
+        c.Post("btnSave");
+        Assert.Equal("diya-b.png,diya-c.png", dbf.selectSingle("select group_concat(ImageName) from tbl_EventImages where EventID=" + id));
+        c.Post(c.ButtonBeside("</span> diya-c.png", "btnDeleteImage"));
         Assert.Equal("diya-b.png", dbf.selectSingle("select group_concat(ImageName) from tbl_EventImages where EventID=" + id));
 
         c.Get("AddEvents.aspx");

@@ -39,6 +39,26 @@ public class ReceiptTests
         c.Post("btnUpdate", new Dictionary<string, string> { { "txtRate", "61" } });
         Assert.Equal("Receipt Updated Successfully", c.Text("lblMsg"));
         Assert.Equal("61", dbf.selectSingle("select Price from ReceiptMaster where RecieptID=" + code));
+        string next = c.Text("txtCode");
+        c.Post("btnSave", new Dictionary<string, string> { { "txtReceiptName", "Deepdaan" }, { "ddlYear", "90" }, { "txtStartNo", "3501" }, { "txtRate", "" } });
+        Assert.Equal("Receipt Added Successfully", c.Text("lblMsg"));
+        Assert.Equal("Deepdaan|0", dbf.selectSingle("select RecieptType + '|' + convert(varchar(9), Price) from ReceiptMaster where RecieptID=" + next));
+
+        //a row on the grid's second page loads that row's receipt
+        for (int i = 1; i <= 20; i++)
+            dbf.insertQuery("insert into ReceiptMaster (RecieptID, RecieptType, StartingNo, YearID, DateOf, isDeleted, Price, ShowOnline) values (" + (9500 + i) + ", N'Filler " + i + "', 1, 90, 'n', 'n', 1, 'n')");
+        c.Post("btnShow");
+        c.Post("GridView1|Page$2");
+        c.Post(c.RowButton("9520", "Select"));
+        Assert.Equal("9520", c.Text("txtCode"));
+        Assert.Equal("Filler 20", c.Text("txtReceiptName"));
+        dbf.insertQuery("update ReceiptMaster set isDeleted='y' where RecieptID > 9500 and RecieptID <= 9520");
+
+        //the session has ended: a postback of the page saves nothing and goes to sign in
+        SiteClient expired = new SiteClient { Url = c.Url, Html = c.Html };
+        expired.Post("btnUpdate", new Dictionary<string, string> { { "txtRate", "71" } });
+        Assert.EndsWith("/SignIN.aspx", expired.Url.AbsolutePath);
+        Assert.Equal("1", dbf.selectSingle("select Price from ReceiptMaster where RecieptID=9520"));
 
         c.Get("RecieptMaster.aspx");
         c.Post("txtReceiptName|", new Dictionary<string, string> { { "txtReceiptName", "Annadaan#" + code } });
@@ -71,6 +91,8 @@ public class ReceiptTests
         c.Post("drpWhen|", new Dictionary<string, string> { { "drpWhen", today.DayOfWeek.ToString() }, { "txtDateTo", today.AddDays(13).ToString("dd/MM/yyyy") } });
         Assert.Equal("200", c.Text("txtAmt"));
         Assert.Equal("Total 2 " + today.DayOfWeek, c.Text("txtRemarks"));
+        c.Post("drpWhen|", new Dictionary<string, string> { { "drpWhen", "Daily" }, { "txtDateTo", today.AddDays(2).ToString("dd/MM/yyyy") } });
+        Assert.Equal("300", c.Text("txtAmt"));
 
         c.Get("RecieptEntry.aspx");
         c.Post("ddlReceiptType|", new Dictionary<string, string> { { "ddlReceiptType", "904" } });
@@ -82,6 +104,7 @@ public class ReceiptTests
         c.Post("btnSave");
         Assert.Equal("Receipt Entry Successfull", c.Text("lblMsg"));
         string id = dbf.selectSingle("select ReceiptNoID from RecieptEntry where Name=N'Ramesh'");
+        Assert.InRange(DateTime.Parse(dbf.selectSingle("select EntryDateTime from RecieptEntry where Name=N'Ramesh'")), DateTime.Now.AddMinutes(-5), DateTime.Now);
         string sms = "Received Rs 50 On A/c of Office only , Vide Rec. No.-" + number + ". EXAMPLE CHARITY TRUST";
         Assert.Contains("{\"number\": \"9800000003\", \"message\": \"" + sms + "\"", Outbox());
 
@@ -95,6 +118,8 @@ public class ReceiptTests
         c.Post("btnShow");
         c.Post(c.RowButton(id, "Select"));
         Assert.Equal("Ramesh", c.Text("txtName"));
+        Assert.Contains("<option value=\"0\">----Select----</option>", c.Html);
+        Assert.Matches("<option selected=\"selected\" value=\"904\">Office only</option>", c.Html);
         Assert.Contains("DonationItems/" + image, c.Html);
         c.Post("btnUpdate", new Dictionary<string, string> { { "txtAmt", "75" } });
         Assert.Equal("75", dbf.selectSingle("select Amount from RecieptEntry where ReceiptNoID=" + id));
@@ -110,6 +135,16 @@ public class ReceiptTests
         c.Post("btnDelete");
         Assert.Equal("Reciept Entry Deleted Successfully", c.Text("lblMsg"));
         Assert.Equal("y", dbf.selectSingle("select IsDeleted from RecieptEntry where ReceiptNoID=" + id));
+
+        //deleting a row on the grid's second page deletes that row's entry
+        for (int i = 1; i <= 21; i++)
+            dbf.insertQuery("insert into RecieptEntry (ReceiptNoID, ReceiptTypeID, ReceiptNumber, Name, ReceivedDate, IsDeleted) values (" + (9600 + i) + ", 903, " + (8600 + i) + ", N'Filler', '" + today.ToString("yyyy-MM-dd") + "', 'n')");
+        c.Get("RecieptEntry.aspx");
+        c.Post("ddlReceiptType|", new Dictionary<string, string> { { "ddlReceiptType", "903" } });
+        c.Post("btnShow");
+        c.Post("GridView1|Page$2");
+        c.Post(c.RowButton("9601", "Delete"));
+        Assert.Equal("y|n", dbf.selectSingle("select IsDeleted + '|' + (select IsDeleted from RecieptEntry where ReceiptNoID=9621) from RecieptEntry where ReceiptNoID=9601"));
     }
 
     [Fact]

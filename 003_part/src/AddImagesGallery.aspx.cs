@@ -15,6 +15,8 @@ public partial class AdminLogin_AddImagesGallery : System.Web.UI.Page
     {
         try
         {
+            if (Session["UserID"] == null)
+                Response.Redirect("SignIN.aspx");
             if (!IsPostBack)
             {
                 if (Session["UserID"].ToString() == null)
@@ -66,7 +68,7 @@ public partial class AdminLogin_AddImagesGallery : System.Web.UI.Page
         //save each file to database
         foreach (HttpPostedFile file in FileUpload1.PostedFiles)
         {
-            if (file.ContentLength > 0 && !IsImageFile(file.FileName))
+            if (file.ContentLength == 0 || !IsImageFile(file.FileName))
             {
                 continue;
             }

@@ -16,6 +16,8 @@ public partial class AdminLogin_AddEvents : System.Web.UI.Page
     {
         try
         {
+            if (Session["UserID"] == null)
+                Response.Redirect("SignIN.aspx");
             if (!IsPostBack)
             {
                 if (Session["UserID"].ToString() == null)
@@ -57,7 +59,7 @@ public partial class AdminLogin_AddEvents : System.Web.UI.Page
     {
         DataTable dt = (DataTable)ViewState["dtFiles"];
         string OriginalFilepath = Server.MapPath("~/Images/EventImages/" + lblEventID.Text + "/");
-        if (FileUpload1.HasFile)
+        if (FileUpload1.HasFile && util.IsImageFile(FileUpload1.FileName))
         {
             if (!System.IO.Directory.Exists(OriginalFilepath))
             {
@@ -89,6 +91,8 @@ public partial class AdminLogin_AddEvents : System.Web.UI.Page
         DataTable dt = (DataTable)ViewState["dtFiles"];
         foreach (DataRow dr in dt.Rows)
         {
+            if (dr["PStat"].ToString() != "New") continue;
+            dr["PStat"] = "Saved";
             util.Insert("Insert into tbl_EventImages(ImageName,EventID) values ('" + dr["ImgNm"].ToString().Replace("'", "''") + "'," + lblEventID.Text + ")");
         }
     }
@@ -117,7 +121,7 @@ public partial class AdminLogin_AddEvents : System.Web.UI.Page
 
         foreach (DataRow d in dr)
         {
-            util.Delete("Delete from tbl_EventImages where SrNo='" + SrNo.Replace("'", "''") + "' and ImgName='" + ImageName.Replace("'", "''") + "'");
+            util.Delete("Delete from tbl_EventImages where EventID=@EventID and ImageName=@ImageName", new SqlParameter("@EventID", lblEventID.Text), new SqlParameter("@ImageName", ImageName));
             deleteFile(d["ImgNm"].ToString());
             d.Delete();
             dt.AcceptChanges();
@@ -171,7 +175,7 @@ public partial class AdminLogin_AddEvents : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('" + ex.Message + "')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "alertMessage", "alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "')", true);
         }
     }
 

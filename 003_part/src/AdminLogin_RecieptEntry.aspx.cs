@@ -16,18 +16,18 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null || (Session["UserName"].ToString() == ""))
+        {
+            Response.Redirect("SignIN.aspx");
+            return;
+        }
         if(!IsPostBack)
         {
-            if (Session["UserName"] == null || (Session["UserName"].ToString() == ""))
-            {
-                Response.Redirect("SignIN.aspx");
-                return;
-            }
             string uriString = @"http://smpp.sms-gateway.example/http-token-credit.php?authentic-key=YOUR_AUTH_KEY&route_id=4";
             System.Net.HttpWebRequest ss = null;
             ss = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(uriString);
             ss.Method = "POST";
-            ss.GetRequestStream();
+            ss.GetRequestStream().Close();
             ss.GetResponse().Close();
 
             using (System.Net.WebResponse response = System.Net.WebRequest.Create(uriString).GetResponse())
@@ -75,7 +75,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             string newFile = lblId.Text+"-"+txtReceiptNo.Text+"-"+ count;
             Session["ImageURL"] = newFile + imageExtension;          
             //******************Creating Image Name ************//
-            String newfileupload = newFile + imageExtension;
+            String newfileupload = Path.GetFileName(newFile + imageExtension);
 
             String fileUploadPath = Server.MapPath("./DonationItems/") + newfileupload;
             Session["FileURL"] = fileUploadPath;
@@ -168,7 +168,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
                 sqlPara[6] = new System.Data.SqlClient.SqlParameter("@Amount", txtAmt.Text);
                 sqlPara[7] = new System.Data.SqlClient.SqlParameter("@RecieverName", txtRcvrname.Text);
                 sqlPara[8] = new System.Data.SqlClient.SqlParameter("@IsDeleted", del);
-                sqlPara[9] = new System.Data.SqlClient.SqlParameter("@EntryDateTime", DateTime.Now.ToString("yyyy/MM/dd hh:mm:ss.s"));
+                sqlPara[9] = new System.Data.SqlClient.SqlParameter("@EntryDateTime", DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.f"));
                 sqlPara[10] = new System.Data.SqlClient.SqlParameter("@PoojaDate", poolaDate);
                 sqlPara[11] = new System.Data.SqlClient.SqlParameter("@MobileNo", txtMobNo.Text);
                 sqlPara[12] = new System.Data.SqlClient.SqlParameter("@Address", txtAddress.Text);
@@ -232,9 +232,9 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
 
             System.Net.HttpWebRequest myHttpWebRequest = null;
 
-            myHttpWebRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create("http://smpp.sms-gateway.example/http-tokenkeyapi.php?authentic-key=YOUR_AUTH_KEY&senderid=YOUR_SENDER_ID&route=4&unicode=2&number=" + mob + "&message=" + message1 + "&templateid=YOUR_TEMPLATE_ID");
+            myHttpWebRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create("http://smpp.sms-gateway.example/http-tokenkeyapi.php?authentic-key=YOUR_AUTH_KEY&senderid=YOUR_SENDER_ID&route=4&unicode=2&number=" + Uri.EscapeDataString(mob) + "&message=" + Uri.EscapeDataString(message1) + "&templateid=YOUR_TEMPLATE_ID");
             myHttpWebRequest.Method = "POST";
-            myHttpWebRequest.GetRequestStream();
+            myHttpWebRequest.GetRequestStream().Close();
             myHttpWebRequest.GetResponse().Close();
         }
         catch (SystemException)
@@ -374,7 +374,8 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
         DataTable dt = objUtil.Select("Select * from ReceiptView where ReceiptNoID='" + sqlText(ReceiptNoID) + "' and ReceiptNumber='" + sqlText(ReceiptNumber) + "'");
         if (dt.Rows.Count > 0)
         {      
-            ddlReceiptType.SelectedItem.Text = dt.Rows[0]["RecieptType"].ToString().Trim();
+            ddlReceiptType.ClearSelection();
+            ddlReceiptType.Items.FindByValue(dt.Rows[0]["ReceiptTypeID"].ToString().Trim()).Selected = true;
             txtName.Text = dt.Rows[0]["Name"].ToString().Trim();
             txtAmt.Text = dt.Rows[0]["Amount"].ToString().Trim();
             txtDate.Text = dt.Rows[0]["RecDate"].ToString().Trim();           
@@ -393,7 +394,9 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             txtRemarks.Text = dt.Rows[0]["Remarks"].ToString().Trim();
             lblYear.Text = dt.Rows[0]["yearID"].ToString().Trim();
 
-            drpPayMode.SelectedItem.Text = dt.Rows[0]["Paymode"].ToString().Trim();
+            drpPayMode.ClearSelection();
+            ListItem payMode = drpPayMode.Items.FindByText(dt.Rows[0]["Paymode"].ToString().Trim());
+            if (payMode != null) payMode.Selected = true;
             drpWhen.ClearSelection();
             if(dt.Rows[0]["whenn"].ToString().Trim()!="")
             drpWhen.Items.FindByText(dt.Rows[0]["whenn"].ToString().Trim()).Selected = true;
@@ -571,7 +574,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
         {
             System.Data.DataTable dt = (System.Data.DataTable)Session["Data"];
 
-            int row_id = e.RowIndex;
+            int row_id = GridView1.PageIndex * GridView1.PageSize + e.RowIndex;
 
             lblMsg.Text = dbf.insertQuery("Update RecieptEntry Set IsDeleted='y' ,DelAdminID=" + Convert.ToInt16(Session["ID"].ToString()) + " where ReceiptNoID=" + dt.Rows[row_id]["ReceiptNoID"].ToString());
             if (lblMsg.Text == " failed")
@@ -610,7 +613,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             double newAmount = 0;
 
             TimeSpan TotalDays = dateTo - datefrom;
-            NrOfDays = TotalDays.Days;
+            NrOfDays = TotalDays.Days + 1;
             int queLimit = 0;
             txtRemarks.Text = "";
             if (dateTo > datefrom)

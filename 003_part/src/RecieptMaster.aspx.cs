@@ -16,19 +16,14 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
     DBFunction dbf = new DBFunction();
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Session["UserName"] == null || Session["UserName"].ToString() == "")
+        {
+            Response.Redirect("SignIN.aspx");
+            return;
+        }
         if (!Page.IsPostBack)
         {
-            if (Session["UserName"] == null || Session["UserName"].ToString() == "")
-            {
-                Response.Redirect("SignIN.aspx");
-                return;
-            }
-            else
-            {
-                MaxCode();
-    
-            }
-
+            MaxCode();
         }
 
     }
@@ -73,7 +68,7 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
                 string ShowDashboard = chkcheck(chkDashboard);
 
                 lblMsg.Text = dbf.insertQuery("insert into ReceiptMaster " +
-                      "(RecieptID, RecieptType, StartingNo,FooterText,YearID,DateOf,isDeleted,Price,ImageNeeded,ShowOnline,ShowOnDashboard) values (N'" + SqlText(txtCode.Text.Trim()) + "',N'" + SqlText(txtReceiptName.Text.Trim()) + "',N'" + SqlText(txtStartNo.Text.Trim()) + "',N'" + SqlText(txtFooter.Text.Trim()) + "',N'" + SqlText(ddlYear.SelectedValue.Trim()) + "','" + DOb + "','" + delete + "'," + Convert.ToDouble(txtRate.Text) + ",'"+ImgNeeded+"','"+Publish+"','"+ShowDashboard+"')");
+                      "(RecieptID, RecieptType, StartingNo,FooterText,YearID,DateOf,isDeleted,Price,ImageNeeded,ShowOnline,ShowOnDashboard) values (N'" + SqlText(txtCode.Text.Trim()) + "',N'" + SqlText(txtReceiptName.Text.Trim()) + "',N'" + SqlText(txtStartNo.Text.Trim()) + "',N'" + SqlText(txtFooter.Text.Trim()) + "',N'" + SqlText(ddlYear.SelectedValue.Trim()) + "','" + DOb + "','" + delete + "'," + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",'"+ImgNeeded+"','"+Publish+"','"+ShowDashboard+"')");
                 if (lblMsg.Text == " failed")
                 {
                     lblMsg.Text = "Reciept Adding failed"; return;
@@ -116,6 +111,10 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
         chkDateForPooja.Checked = false;
         chkimgNeeded.Checked = false;
         txtRate.Text = "";
+        btnUpdate.Visible = false;
+        btnSave.Visible = true;
+        txtStartNo.Enabled = true; ddlYear.Enabled = true;
+        chkDateForPooja.Enabled = true;
     }//End of function
     protected void btnUpdate_Click(object sender, EventArgs e)//Open of btnUpdate Click Event
     {
@@ -134,7 +133,7 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
             
                 EmptyMsg.Visible = false;
 
-                lblMsg.Text = dbf.insertQuery("Update ReceiptMaster Set  RecieptType=N'" + SqlText(txtReceiptName.Text.Trim()) + "', StartingNo=N'" + SqlText(txtStartNo.Text.Trim()) + "',FooterText=N'" + SqlText(txtFooter.Text.Trim()) + "',YearID='" + SqlText(ddlYear.SelectedValue.Trim()) + "',DateOf='" + DOb + "',Price=" + Convert.ToDouble(txtRate.Text) + ",ImageNeeded='" + ImgNeeded + "',ShowOnline='" + Publish + "',ShowOnDashboard='"+ShowDashboard+"' where RecieptID='" + SqlText(txtCode.Text.Trim()) + "'");
+                lblMsg.Text = dbf.insertQuery("Update ReceiptMaster Set  RecieptType=N'" + SqlText(txtReceiptName.Text.Trim()) + "', StartingNo=N'" + SqlText(txtStartNo.Text.Trim()) + "',FooterText=N'" + SqlText(txtFooter.Text.Trim()) + "',YearID='" + SqlText(ddlYear.SelectedValue.Trim()) + "',DateOf='" + DOb + "',Price=" + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",ImageNeeded='" + ImgNeeded + "',ShowOnline='" + Publish + "',ShowOnDashboard='"+ShowDashboard+"' where RecieptID='" + SqlText(txtCode.Text.Trim()) + "'");
 
                 if (lblMsg.Text == " failed")
                 {
@@ -259,8 +258,8 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
     {
         DataTable dt1 = (DataTable)Session["GridData"];
 
-        int row = GridView1.SelectedRow.RowIndex;
-        showData("SELECT ReceiptMaster.*, YearMaster.Year FROM ReceiptMaster INNER JOIN YearMaster ON ReceiptMaster.YearID = YearMaster.ID where ReceiptMaster.isDeleted<>'y'",row);
+        string ReceiptID = GridView1.SelectedRow.Cells[1].Text.Trim();
+        showData("SELECT ReceiptMaster.*, YearMaster.Year FROM ReceiptMaster INNER JOIN YearMaster ON ReceiptMaster.YearID = YearMaster.ID where ReceiptMaster.RecieptID='" + SqlText(ReceiptID) + "' and ReceiptMaster.isDeleted<>'y'",0);
 
     }
     protected void GridView1_RowDeleting(object sender, GridViewDeleteEventArgs e)
