@@ -381,7 +381,6 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             txtDate.Text = dt.Rows[0]["RecDate"].ToString().Trim();           
 
             txtRcvrname.Text = dt.Rows[0]["RecieverName"].ToString().Trim();
-            ddlReceiptType.SelectedItem.Value = dt.Rows[0]["ReceiptTypeID"].ToString().Trim();
             
             pds = dt.Rows[0]["Yes"].ToString().Trim();          
             String pdt = dt.Rows[0]["PoojaDate"].ToString().Trim();           

@@ -21,9 +21,11 @@ namespace UtilFunction
             return Util.Execute(new SqlCommand(query));
         }
 
-        public int Delete(string query)
+        public int Delete(string query, params SqlParameter[] param)
         {
-            return Util.Execute(new SqlCommand(query));
+            SqlCommand cmd = new SqlCommand(query);
+            cmd.Parameters.AddRange(param);
+            return Util.Execute(cmd);
         }
 
         public DataTable ProcedureCallForSelect(string proc, SqlParameter[] param)
@@ -34,13 +36,6 @@ namespace UtilFunction
         public string getIpAddress()
         {
             return util.getIpAddress();
-        }
-
-        public int Delete(string query, params SqlParameter[] param)
-        {
-            SqlCommand cmd = new SqlCommand(query);
-            cmd.Parameters.AddRange(param);
-            return Util.Execute(cmd);
         }
 
         //an uploaded file must map to an image content type by its extension
