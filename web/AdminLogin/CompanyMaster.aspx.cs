@@ -78,7 +78,7 @@ public partial class AdminLogin_CompanyMaster : System.Web.UI.Page
             }
             else
             {
-                ScriptManager.RegisterClientScriptBlock((Page)this, this.GetType(), "alertMessage", "alert('Error while adding CompanyDetails')", true);
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Error while adding CompanyDetails')", true);
             }
         }
         catch (Exception ex)

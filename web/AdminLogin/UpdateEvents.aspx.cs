@@ -161,12 +161,12 @@ public partial class AdminLogin_UpdateEvents : System.Web.UI.Page
             }
             else
             {
-                ScriptManager.RegisterClientScriptBlock((Page)this, this.GetType(), "alertMessage", "alert('Error while adding Event')", true);
+                ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('Error while adding Event')", true);
             }
         }
         catch (Exception ex)
         {
-            ScriptManager.RegisterClientScriptBlock((Page)this, this.GetType(), "alertMessage", "alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "')", true);
+            ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "alertMessage", "alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "')", true);
         }
     }
     public void getData(string EventID)
@@ -184,7 +184,7 @@ public partial class AdminLogin_UpdateEvents : System.Web.UI.Page
     }
     protected void btnShowDetails_Click(object sender, EventArgs e)
     {
-        System.Web.UI.WebControls.Button btn = (sender) as System.Web.UI.WebControls.Button;
+        System.Web.UI.WebControls.Button btn = sender as System.Web.UI.WebControls.Button;
         string EvtID = btn.CommandArgument;
         getData(EvtID);
     }
