@@ -9,7 +9,6 @@ using System.Web.UI. HtmlControls;
 using System.Web.Services;
 using System.Data.SqlClient;
 using System.Web.Configuration;
-using IOC;
 
 
 
@@ -21,7 +20,6 @@ public class AutoComplete : System.Web.Services.WebService
     [WebMethod]
     public string[] GetUser(string prefixText)
     {
-        Util ut = new Util();
         DataSet ds = new DataSet();
         SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim());
         string strq = "SELECT ID,Name FROM UserTable WHERE Name LIKE '%' + @prefix + '%' ";
@@ -55,7 +53,6 @@ public class AutoComplete : System.Web.Services.WebService
     [WebMethod]
     public string[] GetReceipt(string prefixText)
     {
-        Util ut = new Util();
         DataSet ds = new DataSet();
         SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim());
         string strq = "SELECT RecieptID,RecieptType FROM ReceiptMaster WHERE RecieptType LIKE '%' + @prefix + '%' ";
@@ -87,7 +84,6 @@ public class AutoComplete : System.Web.Services.WebService
     [WebMethod]
     public string[] GetEmployee(string prefixText)
     {
-        Util ut = new Util();
         DataSet ds = new DataSet();
         SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim());
         string strq = "SELECT EmpCode,EmpName FROM EmpMaster WHERE EmpName LIKE '%' + @prefix + '%' ";
@@ -123,7 +119,6 @@ public class AutoComplete : System.Web.Services.WebService
         {
             DataTable dt = new DataTable();
             int i = 0;
-            Util ut = new Util();
             string strq = "SELECT distinct Name,MobileNo FROM RecieptEntry WHERE MobileNo LIKE '%' + @prefix + '%' ";
             using (SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim()))
             using (SqlCommand cmd = new SqlCommand(strq, con))
@@ -149,7 +144,6 @@ public class AutoComplete : System.Web.Services.WebService
     [WebMethod]
     public string[] GetEmail(string prefixText)
     {
-        Util ut = new Util();
         DataSet ds = new DataSet();
         SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim());
         string strq = "SELECT Code,EmailID FROM MailMaster WHERE EmailID LIKE '%' + @prefix + '%' ";
@@ -182,7 +176,6 @@ public class AutoComplete : System.Web.Services.WebService
     [WebMethod]
     public string[] GetReason(string prefixText)
     {
-        Util ut = new Util();
         DataSet ds = new DataSet();
         SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim());
         string strq = "SELECT Code,Leave FROM LeaveMaster WHERE Leave LIKE '%' + @prefix + '%' ";
@@ -215,7 +208,6 @@ public class AutoComplete : System.Web.Services.WebService
     [WebMethod]
     public string[] GetWork(string prefixText)
     {
-        Util ut = new Util();
         DataSet ds = new DataSet();
         SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim());
         string strq = "SELECT Code,[Workname] FROM WorkMaster WHERE [Workname] LIKE '%' + @prefix + '%' ";
@@ -248,7 +240,6 @@ public class AutoComplete : System.Web.Services.WebService
     [WebMethod]
     public string[] GetGroup(string prefixText)
     {
-        Util ut = new Util();
         DataSet ds = new DataSet();
         SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim());
         string strq = "Select Distinct GroupName from ItemGroup where GroupName  LIKE @prefix + '%' order by GroupName  ";
@@ -281,7 +272,6 @@ public class AutoComplete : System.Web.Services.WebService
     [WebMethod]
     public string[] GetMedicine(string prefixText)
     {
-        Util ut = new Util();
         DataSet ds = new DataSet();
         SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim());
         string strq = "";
@@ -319,7 +309,6 @@ public class AutoComplete : System.Web.Services.WebService
     [WebMethod(EnableSession = true)]
     public string[] GetPatient(string prefixText)
     {
-        Util ut = new Util();
         DataSet ds = new DataSet();
         SqlConnection con = new SqlConnection(WebConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString.Trim());
         string strq = "SELECT Visit.ID, Visit.Pat_Id, Patient.Name,date,visit.amount,visit.xray,visit.other,(select distinct opdno from patreg where visit.pat_id=patreg.opdno and patreg.opddate=@date  and docid in (" + Session["DocID"].ToString() + ")) as patt,docid,tfees FROM Visit INNER JOIN Patient ON Visit.Pat_Id = Patient.patID where date=@date and docid in (" + Session["DocID"].ToString() + ")  and  Name like '%' + @prefix + '%' order by Visit.ID desc";

@@ -9,7 +9,6 @@ using IOC;
 using MideVia.handlers;
 using MideVia.classes;
 using System.Net;
-using IOC;
 using System.Net.Mail;
 using System.IO;
 
@@ -24,8 +23,6 @@ public partial class Donate : System.Web.UI.Page
         if (!IsPostBack)
         {
             hiddenDiv.Visible = false;
-            string s ="Reciept16724309";
-            s.ToString().Substring(11, s.Length - 11);
             DataTable dt = new DataTable();
             dt = objUtil.Select("Select RecieptType,RecieptID from ReceiptMaster where isDeleted<>'y' and ShowOnline='y'");
             ddlReceiptType.DataSource = dt;

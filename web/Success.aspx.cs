@@ -12,7 +12,6 @@ using System.Web.UI.WebControls.WebParts;
 public partial class Success : System.Web.UI.Page
 {
     private MideVia.classes.DBFunction db = new MideVia.classes.DBFunction();
-    private MideVia.classes.DBFunction dbf = new MideVia.classes.DBFunction();
     IOC.Util objutil = new IOC.Util();
 
     protected void Page_Load(object sender, EventArgs e)
@@ -57,9 +56,7 @@ public partial class Success : System.Web.UI.Page
     {
         try
         {
-            string BasicUrl = "";
-
-            string message = BasicUrl;
+            string message = "";
             if (lblDateOF.Text.ToLower() == "y")
             {
                 string dt1 = txtDateOf.Text;
@@ -82,11 +79,10 @@ public partial class Success : System.Web.UI.Page
 
 
 
-            String url = message;
             HttpWebRequest webRequest = null;
 
 
-            webRequest = (HttpWebRequest)WebRequest.Create("http://sms-gateway.example/http-tokenkeyapi.php?authentic-key=YOUR_API_KEY&senderid=YOUR_SENDER_ID&route=4&unicode=2&number=" + mob + "&message=" + url + "&templateid=YOUR_TEMPLATE_ID");
+            webRequest = (HttpWebRequest)WebRequest.Create("http://sms-gateway.example/http-tokenkeyapi.php?authentic-key=YOUR_API_KEY&senderid=YOUR_SENDER_ID&route=4&unicode=2&number=" + mob + "&message=" + message + "&templateid=YOUR_TEMPLATE_ID");
 
 
             webRequest.Method = "POST";

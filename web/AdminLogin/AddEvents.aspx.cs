@@ -68,8 +68,6 @@ public partial class AdminLogin_AddEvents : System.Web.UI.Page
 
             if (System.IO.Directory.Exists(OriginalFilepath))
             {
-                string strpath = OriginalFilepath + FileUpload1.FileName;
-                System.IO.FileInfo o = new System.IO.FileInfo(strpath);
                 FileUpload1.PostedFile.SaveAs(OriginalFilepath + FileUpload1.FileName);
                 DataRow dr = dt.NewRow();
                 dr["SrNo"] = dt.Rows.Count + 1;
@@ -100,7 +98,6 @@ public partial class AdminLogin_AddEvents : System.Web.UI.Page
     public void deleteFile(string filename)
     {
         string filePath = Server.MapPath("~/Images/EventImages/" + lblEventID.Text.Replace('/', '-') + "/" + filename);
-        string filePath2 = Server.MapPath("~/Images/" + filename);
         System.IO.FileInfo o = new System.IO.FileInfo(filePath);
         if (o.Exists)
         {

@@ -51,7 +51,6 @@ public partial class AdminLogin_AddImages : System.Web.UI.Page
     {
         DataTable dtFiles = (DataTable)ViewState["dtFiles"];
         string savePath = Server.MapPath("~/Images/");
-        string tbPath = "~/Images/" + FileUpload1.FileName;
         if (FileUpload1.HasFile && util.IsImageFile(FileUpload1.FileName) && IsInsideFolder(savePath, savePath + FileUpload1.FileName))
         {
             if (!Directory.Exists(savePath))

@@ -383,7 +383,6 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             txtRcvrname.Text = dt.Rows[0]["RecieverName"].ToString().Trim();
             
             pds = dt.Rows[0]["Yes"].ToString().Trim();          
-            String pdt = dt.Rows[0]["PoojaDate"].ToString().Trim();           
 
             txtMobNo.Text= dt.Rows[0]["MobileNo"].ToString().Trim();
             txtAddress.Text= dt.Rows[0]["Address"].ToString().Trim();
@@ -417,8 +416,6 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
 
                             string ImageId = dt3.Rows[i]["ImageID"].ToString().Trim();                            
                             string extension = System.IO.Path.GetExtension(tempURL);
-                            string path = Server.MapPath("~/DonationItems/");                            
-                            string urlPath=path + ImageId + extension;
                             string newImage = ImageId + extension;
                             if (i == 0)
                             {
@@ -473,7 +470,6 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
         if(lblUserType.Text=="Admin")
         btnDelete.Visible = true;
 
-        System.Data.DataTable dt = (System.Data.DataTable)Session["Data"];
         lblId.Text = GridView1.SelectedRow.Cells[1].Text.Trim();
         txtReceiptNo.Text = GridView1.SelectedRow.Cells[2].Text.Trim();       
         showData(lblId.Text, txtReceiptNo.Text);
@@ -610,9 +606,6 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             TimeSpan t = dateTo - datefrom;
             double NrOfDays = t.Days + 1;
             double newAmount = 0;
-
-            TimeSpan TotalDays = dateTo - datefrom;
-            NrOfDays = TotalDays.Days + 1;
             int queLimit = 0;
             txtRemarks.Text = "";
             if (dateTo > datefrom)

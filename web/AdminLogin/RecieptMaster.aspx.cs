@@ -256,8 +256,6 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
     }
     protected void GridView1_SelectedIndexChanged(object sender, EventArgs e)
     {
-        DataTable dt1 = (DataTable)Session["GridData"];
-
         string ReceiptID = GridView1.SelectedRow.Cells[1].Text.Trim();
         showData("SELECT ReceiptMaster.*, YearMaster.Year FROM ReceiptMaster INNER JOIN YearMaster ON ReceiptMaster.YearID = YearMaster.ID where ReceiptMaster.RecieptID='" + SqlText(ReceiptID) + "' and ReceiptMaster.isDeleted<>'y'",0);
 

@@ -94,7 +94,6 @@ public partial class AdminLogin_UpdateEvents : System.Web.UI.Page
     public void deleteFile(string filename)
     {
         string path = Server.MapPath("~/Images/EventImages/" + txtEventDate.Text.Replace('/','-') + "/" + filename);
-        string path1 = Server.MapPath("~/Images/" + filename);
         FileInfo file = new FileInfo(path);
         if (IsInsideFolder(Server.MapPath("~/Images/EventImages/"), path) && file.Exists)
             file.Delete();
