@@ -12,8 +12,8 @@ public partial class Failure : System.Web.UI.Page
     {
         lblTranID.Text = "Transaction with ID :- "+ HttpUtility.HtmlEncode(Request.QueryString["txnid"].ToString()) +" has been failed.";
 
-        string NewReciept = Session["RecieptForPayment"].ToString();
-        string txnDone = Session["ReceiptNoID"].ToString();
-        db.insertQuery("Update RecieptEntry SET TransactionID=N'" + Request.QueryString["txnid"].ToString().Replace("'", "''") + "',TStatus='Failed',IsDeleted='n' where ReceiptNoID=" + txnDone + " and ReceiptNumber=" + NewReciept);
+        string receiptNumber = Session["RecieptForPayment"].ToString();
+        string receiptNoId = Session["ReceiptNoID"].ToString();
+        db.insertQuery("Update RecieptEntry SET TransactionID=N'" + Request.QueryString["txnid"].ToString().Replace("'", "''") + "',TStatus='Failed',IsDeleted='n' where ReceiptNoID=" + receiptNoId + " and ReceiptNumber=" + receiptNumber);
     }
 }

@@ -47,9 +47,9 @@ public partial class Payment : System.Web.UI.Page
 
             var hash_data = key.Value.ToString() + '|' + txnid.Value.ToString() + '|' + cost + '|' + txtReciept.Text + '|' + txtName.Text + '|' + txtMailID.Text + '|' + "1" + '|' + "1" + '|' + "1" + '|' + "1" + '|' + "1" + '|' + '|' + '|' + '|' + '|' + '|' + salt.Value.ToString();
             byte[] data = Encoding.UTF8.GetBytes(hash_data);
-            SHA512Managed deg = new SHA512Managed();
+            SHA512Managed sha512 = new SHA512Managed();
             string hashvalue = "";
-            byte[] b = deg.ComputeHash(data); // computing hash
+            byte[] b = sha512.ComputeHash(data); // computing hash
             foreach (byte h in b)
             {
                 hashvalue += String.Format("{0:x2}", h);

@@ -59,16 +59,16 @@ public partial class Success : System.Web.UI.Page
             string message = "";
             if (lblDateOF.Text.ToLower() == "y")
             {
-                string dt1 = txtDateOf.Text;
-                string dt2 = txtDateTo.Text;
+                string fromDate = txtDateOf.Text;
+                string toDate = txtDateTo.Text;
                 if (wh != "Daily")
                 {
-                    message = message + "Received Rs " + lblAmount.Text + " On A/c of " + lblRecType.Text + " from " + dt1 + " to " + dt2 + " on each " + wh + " , Vide Rec. No.-" + lblRecieptNo.Text + ". THE EXAMPLE TEMPLE TRUST";
+                    message = message + "Received Rs " + lblAmount.Text + " On A/c of " + lblRecType.Text + " from " + fromDate + " to " + toDate + " on each " + wh + " , Vide Rec. No.-" + lblRecieptNo.Text + ". THE EXAMPLE TEMPLE TRUST";
 
                 }
                 else
                 {
-                    message = message + "Received Rs " + lblAmount.Text + " On A/c of " + lblRecType.Text + " from " + dt1 + " to " + dt2 + ", Vide Rec. No.-" + lblRecieptNo.Text + ". THE EXAMPLE TEMPLE TRUST";
+                    message = message + "Received Rs " + lblAmount.Text + " On A/c of " + lblRecType.Text + " from " + fromDate + " to " + toDate + ", Vide Rec. No.-" + lblRecieptNo.Text + ". THE EXAMPLE TEMPLE TRUST";
 
                 }
             }

@@ -98,10 +98,10 @@ public partial class AdminLogin_AddEvents : System.Web.UI.Page
     public void deleteFile(string filename)
     {
         string filePath = Server.MapPath("~/Images/EventImages/" + lblEventID.Text.Replace('/', '-') + "/" + filename);
-        System.IO.FileInfo o = new System.IO.FileInfo(filePath);
-        if (o.Exists)
+        System.IO.FileInfo file = new System.IO.FileInfo(filePath);
+        if (file.Exists)
         {
-            o.Delete();
+            file.Delete();
         }
     }
     protected void btnDeleteImage_Click(object sender, EventArgs e)

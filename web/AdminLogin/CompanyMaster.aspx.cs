@@ -31,7 +31,7 @@ public partial class AdminLogin_CompanyMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            ClearLabel(lblMsg, ex.Message, "R");
+            ShowMessage(lblMsg, ex.Message, "R");
         }
     }
     public void ClearLabel(Label clear, Label msg, String msgShow)
@@ -83,10 +83,10 @@ public partial class AdminLogin_CompanyMaster : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            ClearLabel(lblMsg, ex.Message, "R");
+            ShowMessage(lblMsg, ex.Message, "R");
         }
     }
-    public void ClearLabel(Label msg, String msgShow, string color)
+    public void ShowMessage(Label msg, String msgShow, string color)
     {
         if (color == "R")
         {

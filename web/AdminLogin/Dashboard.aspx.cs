@@ -28,7 +28,7 @@ public partial class AdminLogin_Dashboard : System.Web.UI.Page
             string Counter = Application["NoOfVisitors"].ToString();
         }
     }
-    public int getData(string proc, GridView id)
+    public int getData(string proc, GridView grid)
     {
         DataTable dt = new DataTable();
         SqlConnection con = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString);
@@ -38,8 +38,8 @@ public partial class AdminLogin_Dashboard : System.Web.UI.Page
         data.SelectCommand = cmd;
         data.Fill(dt);
         int i = dt.Rows.Count;
-        id.DataSource = dt;
-        id.DataBind();
+        grid.DataSource = dt;
+        grid.DataBind();
         return i;
     }
     protected void GridContactUs_SelectedIndexChanged(object sender, EventArgs e)

@@ -24,11 +24,11 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
         if(!IsPostBack)
         {
             string uriString = @"http://smpp.sms-gateway.example/http-token-credit.php?authentic-key=YOUR_AUTH_KEY&route_id=4";
-            System.Net.HttpWebRequest ss = null;
-            ss = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(uriString);
-            ss.Method = "POST";
-            ss.GetRequestStream().Close();
-            ss.GetResponse().Close();
+            System.Net.HttpWebRequest balanceRequest = null;
+            balanceRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(uriString);
+            balanceRequest.Method = "POST";
+            balanceRequest.GetRequestStream().Close();
+            balanceRequest.GetResponse().Close();
 
             using (System.Net.WebResponse response = System.Net.WebRequest.Create(uriString).GetResponse())
             using (System.IO.StreamReader r = new System.IO.StreamReader(response.GetResponseStream()))
@@ -92,8 +92,8 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             //Store Fileupload Properties in Database
             if (edit == "Edit")
             {
-                long lblImgId1 = dbf.getId("Select ReceiptNoID from RecieptImages where ImageID='" + sqlText(newFile) + "' and ReceiptNoID=" + lblId.Text + " and ReceiptNumber='" + sqlText(txtReceiptNo.Text) + "'"); //To Check Whether Image Entry Exists               
-                if (lblImgId1 == 0)//Insert If Image does not Exists
+                long imageEntryId = dbf.getId("Select ReceiptNoID from RecieptImages where ImageID='" + sqlText(newFile) + "' and ReceiptNoID=" + lblId.Text + " and ReceiptNumber='" + sqlText(txtReceiptNo.Text) + "'"); //To Check Whether Image Entry Exists               
+                if (imageEntryId == 0)//Insert If Image does not Exists
                 {
                     status = dbf.insertQuery(@"INSERT INTO [ReceiptWork].[dbo].[RecieptImages] ([ReceiptNoID],[ReceiptNumber],[ImageID],[ImageURL],[ImageDetails]) VALUES ('" + lblId.Text + "',N'" + sqlText(txtReceiptNo.Text) + "',N'" + sqlText(newFile) + "',N'" + sqlText(imageUrl) + "',N'" + sqlText(imgDetails.Text) + "')");
                 }
@@ -120,13 +120,13 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
     public void getMax(string type)
     {
         String rNumber = "";
-        long lblId1 = dbf.maxID("Select MAX(ReceiptNoID) from RecieptEntry where  ReceiptTypeID='" + sqlText(ddlReceiptType.SelectedValue) + "'");
-        lblId.Text = lblId1.ToString();
-        if (lblId1 == 1) rNumber = objUtil.SelectString("Select StartingNo from ReceiptMaster where RecieptID='" + sqlText(ddlReceiptType.SelectedValue) + "'");
+        long nextId = dbf.maxID("Select MAX(ReceiptNoID) from RecieptEntry where  ReceiptTypeID='" + sqlText(ddlReceiptType.SelectedValue) + "'");
+        lblId.Text = nextId.ToString();
+        if (nextId == 1) rNumber = objUtil.SelectString("Select StartingNo from ReceiptMaster where RecieptID='" + sqlText(ddlReceiptType.SelectedValue) + "'");
         else rNumber = dbf.maxID("Select MAX(ReceiptNumber) from RecieptEntry where ReceiptTypeID='" + sqlText(ddlReceiptType.SelectedValue) + "'").ToString();
       
-        lblId1 = dbf.maxID("Select MAX(ReceiptNoID) from RecieptEntry");
-         lblId.Text =lblId1.ToString();
+        nextId = dbf.maxID("Select MAX(ReceiptNoID) from RecieptEntry");
+         lblId.Text =nextId.ToString();
         txtReceiptNo.Text = rNumber;
         lblMsg.Text = "";
     }
@@ -220,10 +220,10 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             String message1 = "";           
             if (lblDateOF.Text.ToLower() == "y")
             {
-                String ffromDate = txtDateOf.Text;
-                String ttoDate = txtDateTo.Text;
-                if (wh != "Daily") message1 = message1 + "Received Rs " + txtAmt.Text + " On A/c of " + ddlReceiptType.SelectedItem.Text + " from " + ffromDate + " to " + ttoDate + " on each " + wh + " , Vide Rec. No.-" + txtReceiptNo.Text + ". EXAMPLE CHARITY TRUST";
-                else message1 = message1 + "Received Rs " + txtAmt.Text + " On A/c of " + ddlReceiptType.SelectedItem.Text + " from " + ffromDate + " to " + ttoDate + ", Vide Rec. No.-" + txtReceiptNo.Text + ". EXAMPLE CHARITY TRUST";
+                String fromDate = txtDateOf.Text;
+                String toDate = txtDateTo.Text;
+                if (wh != "Daily") message1 = message1 + "Received Rs " + txtAmt.Text + " On A/c of " + ddlReceiptType.SelectedItem.Text + " from " + fromDate + " to " + toDate + " on each " + wh + " , Vide Rec. No.-" + txtReceiptNo.Text + ". EXAMPLE CHARITY TRUST";
+                else message1 = message1 + "Received Rs " + txtAmt.Text + " On A/c of " + ddlReceiptType.SelectedItem.Text + " from " + fromDate + " to " + toDate + ", Vide Rec. No.-" + txtReceiptNo.Text + ". EXAMPLE CHARITY TRUST";
             }
             else
             {
@@ -248,9 +248,9 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
         int min = int.MaxValue;
         int max = int.MinValue;
         int val;
-        foreach (DataRow pp in dt.Rows)
+        foreach (DataRow row in dt.Rows)
         {
-            val = pp.Field<int>(field);
+            val = row.Field<int>(field);
             min = Math.Min(min, val);
             max = Math.Max(max, val);
         }
@@ -606,7 +606,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             TimeSpan t = dateTo - datefrom;
             double NrOfDays = t.Days + 1;
             double newAmount = 0;
-            int queLimit = 0;
+            int weekdayCount = 0;
             txtRemarks.Text = "";
             if (dateTo > datefrom)
             {
@@ -626,13 +626,13 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
                 {
                     if (drpWhen.SelectedItem.Text.ToString()==date.DayOfWeek.ToString())
                     {
-                        queLimit = queLimit+1;
+                        weekdayCount = weekdayCount+1;
 
                     }
 
 
                 }
-                NrOfDays = queLimit;
+                NrOfDays = weekdayCount;
                 txtRemarks.Text = "Total "+NrOfDays.ToString()+" " +drpWhen.SelectedItem.Text;
                 lblDays.Text = NrOfDays.ToString();
                 newAmount = Convert.ToDouble(lblAmount.Text) * NrOfDays;
@@ -836,8 +836,8 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
     /// <param name="e"></param>
     protected void btnPrint_Click(object sender, EventArgs e)
     {
-        String sri = ddlReceiptType.SelectedValue.ToString();
-        Response.Redirect(string.Format("~/AllReport.aspx?ch={0}&ch1={1}&ch2={2}", sri, lblId.Text, txtReceiptNo.Text));
+        String receiptTypeId = ddlReceiptType.SelectedValue.ToString();
+        Response.Redirect(string.Format("~/AllReport.aspx?ch={0}&ch1={1}&ch2={2}", receiptTypeId, lblId.Text, txtReceiptNo.Text));
        
     }
 
@@ -862,12 +862,12 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
     {
         id.Text = "";
         String text = txt.Text;
-        string[] coors = text.Split(new string[] { "#" }, StringSplitOptions.None);
+        string[] parts = text.Split(new string[] { "#" }, StringSplitOptions.None);
 
-        if (coors.Length > 0)
+        if (parts.Length > 0)
         {
             int i = 0;
-            foreach (String s in coors)
+            foreach (String s in parts)
             {
 
                 if (i == 1)

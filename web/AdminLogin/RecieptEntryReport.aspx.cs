@@ -143,9 +143,9 @@ public partial class AdminLogin_RecieptEntryReport : System.Web.UI.Page
                     if (dt.Rows[i]["item"].ToString() != "")
                     {
 
-                        string[] strightshirt = actualimg.Split(',');
+                        string[] itemNames = actualimg.Split(',');
 
-                        foreach (string ss in strightshirt)
+                        foreach (string ss in itemNames)
                         {
                             if (ss.Length > 5)
                             {

@@ -61,14 +61,14 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
         {
             EmptyMsg.Visible = false;
             {
-                string DOb = chkcheck(chkDateForPooja);
+                string DateOf = chkcheck(chkDateForPooja);
                 string delete = "n";
                 string ImgNeeded = chkcheck(chkimgNeeded);
                 string Publish = chkcheck(chkOnline);
                 string ShowDashboard = chkcheck(chkDashboard);
 
                 lblMsg.Text = dbf.insertQuery("insert into ReceiptMaster " +
-                      "(RecieptID, RecieptType, StartingNo,FooterText,YearID,DateOf,isDeleted,Price,ImageNeeded,ShowOnline,ShowOnDashboard) values (N'" + SqlText(txtCode.Text.Trim()) + "',N'" + SqlText(txtReceiptName.Text.Trim()) + "',N'" + SqlText(txtStartNo.Text.Trim()) + "',N'" + SqlText(txtFooter.Text.Trim()) + "',N'" + SqlText(ddlYear.SelectedValue.Trim()) + "','" + DOb + "','" + delete + "'," + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",'"+ImgNeeded+"','"+Publish+"','"+ShowDashboard+"')");
+                      "(RecieptID, RecieptType, StartingNo,FooterText,YearID,DateOf,isDeleted,Price,ImageNeeded,ShowOnline,ShowOnDashboard) values (N'" + SqlText(txtCode.Text.Trim()) + "',N'" + SqlText(txtReceiptName.Text.Trim()) + "',N'" + SqlText(txtStartNo.Text.Trim()) + "',N'" + SqlText(txtFooter.Text.Trim()) + "',N'" + SqlText(ddlYear.SelectedValue.Trim()) + "','" + DateOf + "','" + delete + "'," + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",'"+ImgNeeded+"','"+Publish+"','"+ShowDashboard+"')");
                 if (lblMsg.Text == " failed")
                 {
                     lblMsg.Text = "Reciept Adding failed"; return;
@@ -88,11 +88,11 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
     }
     public string chkcheck(CheckBox ID)
     {
-        string DOb = "n";
+        string flag = "n";
         if (ID.Checked)
-            DOb = "y";
+            flag = "y";
 
-        return DOb;
+        return flag;
     }
     public void MaxCode()
     {
@@ -126,14 +126,14 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
         }
         else //Update--
         {
-            string DOb = chkcheck(chkDateForPooja);
+            string DateOf = chkcheck(chkDateForPooja);
             string ImgNeeded =chkcheck(chkimgNeeded);
             string Publish =chkcheck(chkOnline);
             string ShowDashboard =chkcheck(chkDashboard);
             
                 EmptyMsg.Visible = false;
 
-                lblMsg.Text = dbf.insertQuery("Update ReceiptMaster Set  RecieptType=N'" + SqlText(txtReceiptName.Text.Trim()) + "', StartingNo=N'" + SqlText(txtStartNo.Text.Trim()) + "',FooterText=N'" + SqlText(txtFooter.Text.Trim()) + "',YearID='" + SqlText(ddlYear.SelectedValue.Trim()) + "',DateOf='" + DOb + "',Price=" + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",ImageNeeded='" + ImgNeeded + "',ShowOnline='" + Publish + "',ShowOnDashboard='"+ShowDashboard+"' where RecieptID='" + SqlText(txtCode.Text.Trim()) + "'");
+                lblMsg.Text = dbf.insertQuery("Update ReceiptMaster Set  RecieptType=N'" + SqlText(txtReceiptName.Text.Trim()) + "', StartingNo=N'" + SqlText(txtStartNo.Text.Trim()) + "',FooterText=N'" + SqlText(txtFooter.Text.Trim()) + "',YearID='" + SqlText(ddlYear.SelectedValue.Trim()) + "',DateOf='" + DateOf + "',Price=" + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",ImageNeeded='" + ImgNeeded + "',ShowOnline='" + Publish + "',ShowOnDashboard='"+ShowDashboard+"' where RecieptID='" + SqlText(txtCode.Text.Trim()) + "'");
 
                 if (lblMsg.Text == " failed")
                 {
@@ -213,8 +213,8 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
             }
             txtRate.Text = dt.Rows[row]["Price"].ToString().Trim();
 
-            string ss = dbf.selectSingle("Select Distinct ReceiptNumber from RecieptEntry where isDeleted<>'y' and ReceiptTypeID='" + SqlText(txtCode.Text) + "'");
-            if (ss != "no")
+            string entryNumber = dbf.selectSingle("Select Distinct ReceiptNumber from RecieptEntry where isDeleted<>'y' and ReceiptTypeID='" + SqlText(txtCode.Text) + "'");
+            if (entryNumber != "no")
             {
                 txtStartNo.Enabled = false;
                 ddlYear.Enabled = false;
@@ -264,13 +264,13 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
     {
         int row = e.RowIndex;
         string ReceiptID = GridView1.Rows[row].Cells[1].Text.Trim();
-        string dnt = dbf.selectSingle("SELECT RecieptEntry.ReceiptNumber FROM ReceiptMaster INNER JOIN RecieptEntry ON ReceiptMaster.RecieptID = RecieptEntry.ReceiptTypeID where ReceiptMaster.isDeleted<>'y' and RecieptEntry.isDeleted<>'y' and RecieptEntry.ReceiptTypeID='" + SqlText(ReceiptID) + "' ");
-        if (dnt != "no")
+        string entryNumber = dbf.selectSingle("SELECT RecieptEntry.ReceiptNumber FROM ReceiptMaster INNER JOIN RecieptEntry ON ReceiptMaster.RecieptID = RecieptEntry.ReceiptTypeID where ReceiptMaster.isDeleted<>'y' and RecieptEntry.isDeleted<>'y' and RecieptEntry.ReceiptTypeID='" + SqlText(ReceiptID) + "' ");
+        if (entryNumber != "no")
         {
             lblMsg.Text = "Can not Delete this Reciept as Reciept Entry of this reciept already Exists";
             modal_gridPopup.Hide();
         }
-        if(dnt=="no")
+        if(entryNumber=="no")
         {
         string del="y";
         lblMsg.Text = dbf.insertQuery("Update ReceiptMaster set isDeleted='" + del + "' where RecieptID='" + SqlText(ReceiptID) + "'");

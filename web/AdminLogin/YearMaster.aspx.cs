@@ -63,8 +63,8 @@ public partial class AdminLogin_YearMaster : System.Web.UI.Page
     {
       
             short startYear, endYear;
-            int StartYear = short.TryParse(txtEndYear.Text, out endYear) && short.TryParse(txtStartYear.Text, out startYear) ? endYear - startYear : 0;
-            if (StartYear == 1)
+            int yearSpan = short.TryParse(txtEndYear.Text, out endYear) && short.TryParse(txtStartYear.Text, out startYear) ? endYear - startYear : 0;
+            if (yearSpan == 1)
             {
                 string year = txtStartYear.Text + "-" + txtEndYear.Text;
                 lblmsg.Text = dbf.insertQuery("Update YearMaster Set StartYear=N'" + EscapeSql(txtStartYear.Text) + "',EndYear=N'" + EscapeSql(txtEndYear.Text) + "',Year=N'" + EscapeSql(year) + "' where ID='" + EscapeSql(txtCode.Text) + "'");
@@ -132,8 +132,8 @@ public partial class AdminLogin_YearMaster : System.Web.UI.Page
         }
        
             short startYear, endYear;
-            int StartYear = short.TryParse(txtEndYear.Text, out endYear) && short.TryParse(txtStartYear.Text, out startYear) ? endYear - startYear : 0;
-            if(StartYear==1)
+            int yearSpan = short.TryParse(txtEndYear.Text, out endYear) && short.TryParse(txtStartYear.Text, out startYear) ? endYear - startYear : 0;
+            if(yearSpan==1)
             {
                 string year = txtStartYear.Text + "-" + txtEndYear.Text;
                 lblmsg.Text = dbf.insertQuery("insert into YearMaster (ID,StartYear,EndYear,Year) values(N'" + EscapeSql(txtCode.Text) + "',N'" + EscapeSql(txtStartYear.Text) + "',N'" + EscapeSql(txtEndYear.Text) + "',N'" + EscapeSql(year) + "')");
