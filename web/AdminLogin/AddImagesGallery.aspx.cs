@@ -68,7 +68,7 @@ public partial class AdminLogin_AddImagesGallery : System.Web.UI.Page
         //save each file to database
         foreach (HttpPostedFile file in FileUpload1.PostedFiles)
         {
-            if (file.ContentLength == 0 || !IsImageFile(file.FileName))
+            if (file.ContentLength == 0 || !util.IsImageFile(file.FileName))
             {
                 continue;
             }
@@ -95,7 +95,7 @@ public partial class AdminLogin_AddImagesGallery : System.Web.UI.Page
                 ViewState["dtFiles"] = dt;
                 DataRepeater.DataSource = dt;
                 DataRepeater.DataBind();
-                util.Insert("Insert into tbl_UploadImages(ImgName) values ('" + SqlText(file.FileName) + "')");   
+                util.Insert("Insert into tbl_UploadImages(ImgName) values ('" + EscapeSql(file.FileName) + "')");   
             }
 
         }
@@ -117,9 +117,9 @@ public partial class AdminLogin_AddImagesGallery : System.Web.UI.Page
         string sno = lb.Text;
         DataTable dt = (DataTable)ViewState["dtFiles"];
         //delete from database and dt
-        foreach (DataRow row in dt.Select("SrNo='" + SqlText(sno) + "'"))
+        foreach (DataRow row in dt.Select("SrNo='" + EscapeSql(sno) + "'"))
         {
-            util.Delete("Delete from tbl_UploadImages where SrNo='" + SqlText(sno) + "' and ImgName='" + SqlText(name) + "'");
+            util.Delete("Delete from tbl_UploadImages where SrNo='" + EscapeSql(sno) + "' and ImgName='" + EscapeSql(name) + "'");
             deleteFile(row["ImgName"].ToString());
             row.Delete();
             dt.AcceptChanges();
@@ -133,14 +133,8 @@ public partial class AdminLogin_AddImagesGallery : System.Web.UI.Page
         DataRepeater.DataBind();
     }
     //escape quotes of a value used inside an SQL string literal
-    private static string SqlText(string value)
+    private static string EscapeSql(string value)
     {
         return value == null ? "" : value.Replace("'", "''");
-    }
-    //gallery files must map to an image content type by their extension
-    private static bool IsImageFile(string fileName)
-    {
-        string mimeType = MimeMapping.GetMimeMapping(Path.GetFileName(fileName ?? ""));
-        return mimeType != null && mimeType.StartsWith("image/", StringComparison.OrdinalIgnoreCase);
     }
 }

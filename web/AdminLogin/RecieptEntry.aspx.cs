@@ -9,7 +9,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
     IOC.Util objUtil = new IOC.Util();
     MideVia.classes.DBFunction dbf = new MideVia.classes.DBFunction();
 
-    private static string sqlText(object value)
+    private static string EscapeSql(object value)
     {
         return value == null ? "" : value.ToString().Replace("'", "''");
     }
@@ -92,22 +92,22 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             //Store Fileupload Properties in Database
             if (edit == "Edit")
             {
-                long imageEntryId = dbf.getId("Select ReceiptNoID from RecieptImages where ImageID='" + sqlText(newFile) + "' and ReceiptNoID=" + lblId.Text + " and ReceiptNumber='" + sqlText(txtReceiptNo.Text) + "'"); //To Check Whether Image Entry Exists               
+                long imageEntryId = dbf.getId("Select ReceiptNoID from RecieptImages where ImageID='" + EscapeSql(newFile) + "' and ReceiptNoID=" + lblId.Text + " and ReceiptNumber='" + EscapeSql(txtReceiptNo.Text) + "'"); //To Check Whether Image Entry Exists               
                 if (imageEntryId == 0)//Insert If Image does not Exists
                 {
-                    status = dbf.insertQuery(@"INSERT INTO [ReceiptWork].[dbo].[RecieptImages] ([ReceiptNoID],[ReceiptNumber],[ImageID],[ImageURL],[ImageDetails]) VALUES ('" + lblId.Text + "',N'" + sqlText(txtReceiptNo.Text) + "',N'" + sqlText(newFile) + "',N'" + sqlText(imageUrl) + "',N'" + sqlText(imgDetails.Text) + "')");
+                    status = dbf.insertQuery(@"INSERT INTO [ReceiptWork].[dbo].[RecieptImages] ([ReceiptNoID],[ReceiptNumber],[ImageID],[ImageURL],[ImageDetails]) VALUES ('" + lblId.Text + "',N'" + EscapeSql(txtReceiptNo.Text) + "',N'" + EscapeSql(newFile) + "',N'" + EscapeSql(imageUrl) + "',N'" + EscapeSql(imgDetails.Text) + "')");
                 }
                 else//Update the URL
                 {
-                    status = dbf.insertQuery("Update RecieptImages SET ImageURL=N'" + sqlText(imageUrl) + "', ImageDetails=N'" + sqlText(imgDetails.Text) + "' where ImageID='" + sqlText(newFile) + "'  and ReceiptNoID=" + lblId.Text + " and ReceiptNumber='" + sqlText(txtReceiptNo.Text) + "'");
+                    status = dbf.insertQuery("Update RecieptImages SET ImageURL=N'" + EscapeSql(imageUrl) + "', ImageDetails=N'" + EscapeSql(imgDetails.Text) + "' where ImageID='" + EscapeSql(newFile) + "'  and ReceiptNoID=" + lblId.Text + " and ReceiptNumber='" + EscapeSql(txtReceiptNo.Text) + "'");
                 }
             }
             else  //Insert Image in Image Table 
             {
-                status = dbf.insertQuery(@"INSERT INTO [RecieptImages] ([ReceiptNoID],[ReceiptNumber],[ImageID],[ImageURL],[ImageDetails]) VALUES ('" + lblId.Text + "',N'" + sqlText(txtReceiptNo.Text) + "',N'" + sqlText(newFile) + "',N'" + sqlText(imageUrl) + "',N'" + sqlText(imgDetails.Text) + "')");
+                status = dbf.insertQuery(@"INSERT INTO [RecieptImages] ([ReceiptNoID],[ReceiptNumber],[ImageID],[ImageURL],[ImageDetails]) VALUES ('" + lblId.Text + "',N'" + EscapeSql(txtReceiptNo.Text) + "',N'" + EscapeSql(newFile) + "',N'" + EscapeSql(imageUrl) + "',N'" + EscapeSql(imgDetails.Text) + "')");
             }
 
-             dbf.insertQuery("Update dbo.RecieptEntry set items=N'" + sqlText(Items) + "' where ReceiptNoID=" + lblId.Text + " and ReceiptNumber='" + sqlText(txtReceiptNo.Text) + "'");  //Update Items is the reciept entry as well
+             dbf.insertQuery("Update dbo.RecieptEntry set items=N'" + EscapeSql(Items) + "' where ReceiptNoID=" + lblId.Text + " and ReceiptNumber='" + EscapeSql(txtReceiptNo.Text) + "'");  //Update Items is the reciept entry as well
         }
         //*****************Saving image file End ************//
         if (status == "failed")
@@ -120,10 +120,10 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
     public void getMax(string type)
     {
         String rNumber = "";
-        long nextId = dbf.maxID("Select MAX(ReceiptNoID) from RecieptEntry where  ReceiptTypeID='" + sqlText(ddlReceiptType.SelectedValue) + "'");
+        long nextId = dbf.maxID("Select MAX(ReceiptNoID) from RecieptEntry where  ReceiptTypeID='" + EscapeSql(ddlReceiptType.SelectedValue) + "'");
         lblId.Text = nextId.ToString();
-        if (nextId == 1) rNumber = objUtil.SelectString("Select StartingNo from ReceiptMaster where RecieptID='" + sqlText(ddlReceiptType.SelectedValue) + "'");
-        else rNumber = dbf.maxID("Select MAX(ReceiptNumber) from RecieptEntry where ReceiptTypeID='" + sqlText(ddlReceiptType.SelectedValue) + "'").ToString();
+        if (nextId == 1) rNumber = objUtil.SelectString("Select StartingNo from ReceiptMaster where RecieptID='" + EscapeSql(ddlReceiptType.SelectedValue) + "'");
+        else rNumber = dbf.maxID("Select MAX(ReceiptNumber) from RecieptEntry where ReceiptTypeID='" + EscapeSql(ddlReceiptType.SelectedValue) + "'").ToString();
       
         nextId = dbf.maxID("Select MAX(ReceiptNoID) from RecieptEntry");
          lblId.Text =nextId.ToString();
@@ -341,10 +341,10 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
     {
         System.Data.DataTable dt = new System.Data.DataTable();
         string sql = "";
-        if (ddlReceiptType.SelectedItem.Text != "----Select----") sql = @"SELECT [ReceiptNoID], [ReceiptNumber], [RecieptType], [Name], [Amount], convert(varchar(20),[ReceivedDate],103) as [ReceivedDate], [RecieverName], [ReceiptTypeID],[Yes],convert(varchar(20),[PoojaDate],103) as [PoojaDate],[Address],[MobileNo],[ImageNeeded],[EMailID] FROM [ReceiptView] WHERE [IsDeleted]<>'y' AND ReceiptTypeID='" + sqlText(ddlReceiptType.SelectedValue.ToString()) + "'";
+        if (ddlReceiptType.SelectedItem.Text != "----Select----") sql = @"SELECT [ReceiptNoID], [ReceiptNumber], [RecieptType], [Name], [Amount], convert(varchar(20),[ReceivedDate],103) as [ReceivedDate], [RecieverName], [ReceiptTypeID],[Yes],convert(varchar(20),[PoojaDate],103) as [PoojaDate],[Address],[MobileNo],[ImageNeeded],[EMailID] FROM [ReceiptView] WHERE [IsDeleted]<>'y' AND ReceiptTypeID='" + EscapeSql(ddlReceiptType.SelectedValue.ToString()) + "'";
         else sql = @"SELECT [ReceiptNoID], [ReceiptNumber], [RecieptType], [Name], [Amount], convert(varchar(20),[ReceivedDate],103) as [ReceivedDate], [RecieverName], [ReceiptTypeID],[Yes],convert(varchar(20),[PoojaDate],103) as [PoojaDate],[Address],[MobileNo],[ImageNeeded],[EMailID] FROM [ReceiptView] WHERE [IsDeleted]<>'y' ";
 
-        sql= sql+" and ReceivedDate='"+ sqlText(objUtil.dateDDMMYYYY_To_YYYYMMDD_Format(txtDate.Text))+"' ORDER BY ReceiptNoID DESC";
+        sql= sql+" and ReceivedDate='"+ EscapeSql(objUtil.dateDDMMYYYY_To_YYYYMMDD_Format(txtDate.Text))+"' ORDER BY ReceiptNoID DESC";
 
         dt = objUtil.Select(sql);
         Session["Data"] = dt;
@@ -371,7 +371,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
     public void showData(String ReceiptNoID, String ReceiptNumber)
     {
         String pds = ""; 
-        DataTable dt = objUtil.Select("Select * from ReceiptView where ReceiptNoID='" + sqlText(ReceiptNoID) + "' and ReceiptNumber='" + sqlText(ReceiptNumber) + "'");
+        DataTable dt = objUtil.Select("Select * from ReceiptView where ReceiptNoID='" + EscapeSql(ReceiptNoID) + "' and ReceiptNumber='" + EscapeSql(ReceiptNumber) + "'");
         if (dt.Rows.Count > 0)
         {      
             ddlReceiptType.ClearSelection();
@@ -404,7 +404,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
             //To Get Image URL From Database
             if (lblImgNeeded.Text == "y")
             {
-                DataTable dt3 = objUtil.Select(@"SELECT [ImageID],[ImageURL],[ImageDetails] FROM [ReceiptWork].[dbo].[RecieptImageVW] where ReceiptNoID =" + lblId.Text + " and ReceiptNumber ='" + sqlText(txtReceiptNo.Text) + "'");
+                DataTable dt3 = objUtil.Select(@"SELECT [ImageID],[ImageURL],[ImageDetails] FROM [ReceiptWork].[dbo].[RecieptImageVW] where ReceiptNoID =" + lblId.Text + " and ReceiptNumber ='" + EscapeSql(txtReceiptNo.Text) + "'");
                 if (dt3 != null)
                 {
                     if (dt3.Rows.Count>=0)
@@ -454,7 +454,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
                 DateToRow.Visible = true;
                 txtDateOf.Text = dt.Rows[0]["PoojaDate"].ToString().Trim();
                 txtDateTo.Text = dt.Rows[0]["PoojaDateTo"].ToString().Trim();
-                string sql = @"SELECT        Price FROM            ReceiptMaster where RecieptID='" + sqlText(ddlReceiptType.SelectedValue.ToString()) + "'";
+                string sql = @"SELECT        Price FROM            ReceiptMaster where RecieptID='" + EscapeSql(ddlReceiptType.SelectedValue.ToString()) + "'";
                 lblAmount.Text = objUtil.SelectString(sql);
             }
         }
@@ -537,7 +537,7 @@ public partial class AdminLogin_RecieptEntry: System.Web.UI.Page {
         }
         else
         {
-            lblMsg.Text = dbf.insertQuery("UPDATE [dbo].[RecieptEntry] SET [ReceiptTypeID] ='" + sqlText(ddlReceiptType.SelectedValue) + "',[ReceiptNumber] =N'" + sqlText(txtReceiptNo.Text) + "',[Name] =N'" + sqlText(txtName.Text) + "',[ReceivedDate] ='" + sqlText(objUtil.dateDDMMYYYY_To_YYYYMMDD_Format(txtDate.Text)) + "',[Amount] ='" + sqlText(txtAmt.Text) + "',[RecieverName] =N'" + sqlText(Session["Name"].ToString())+ "',[PoojaDate]='" + sqlText(objUtil.dateDDMMYYYY_To_YYYYMMDD_Format(txtDateOf.Text)) + "',[UpdatedBy]="+Convert.ToInt16(Session["ID"].ToString())+ ",[MobileNo]=N'" + sqlText(txtMobNo.Text) + "',[Address]=N'" + sqlText(txtAddress.Text) + "',[PoojaDateTo]='" + sqlText(objUtil.dateDDMMYYYY_To_YYYYMMDD_Format(txtDateTo.Text))+ "',EMailID=N'" + sqlText(txtEmailID.Text)+ "',YearID='" + Convert.ToInt32(lblYear.Text) + "',paymode='" + sqlText(drpPayMode.SelectedItem.Text) + "' where [ReceiptNoID] =" + lblId.Text);
+            lblMsg.Text = dbf.insertQuery("UPDATE [dbo].[RecieptEntry] SET [ReceiptTypeID] ='" + EscapeSql(ddlReceiptType.SelectedValue) + "',[ReceiptNumber] =N'" + EscapeSql(txtReceiptNo.Text) + "',[Name] =N'" + EscapeSql(txtName.Text) + "',[ReceivedDate] ='" + EscapeSql(objUtil.dateDDMMYYYY_To_YYYYMMDD_Format(txtDate.Text)) + "',[Amount] ='" + EscapeSql(txtAmt.Text) + "',[RecieverName] =N'" + EscapeSql(Session["Name"].ToString())+ "',[PoojaDate]='" + EscapeSql(objUtil.dateDDMMYYYY_To_YYYYMMDD_Format(txtDateOf.Text)) + "',[UpdatedBy]="+Convert.ToInt16(Session["ID"].ToString())+ ",[MobileNo]=N'" + EscapeSql(txtMobNo.Text) + "',[Address]=N'" + EscapeSql(txtAddress.Text) + "',[PoojaDateTo]='" + EscapeSql(objUtil.dateDDMMYYYY_To_YYYYMMDD_Format(txtDateTo.Text))+ "',EMailID=N'" + EscapeSql(txtEmailID.Text)+ "',YearID='" + Convert.ToInt32(lblYear.Text) + "',paymode='" + EscapeSql(drpPayMode.SelectedItem.Text) + "' where [ReceiptNoID] =" + lblId.Text);
             if (lblMsg.Text == " failed")
             {
                 lblMsg.Text = "Updating failed";

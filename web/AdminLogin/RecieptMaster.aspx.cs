@@ -68,7 +68,7 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
                 string ShowDashboard = chkcheck(chkDashboard);
 
                 lblMsg.Text = dbf.insertQuery("insert into ReceiptMaster " +
-                      "(RecieptID, RecieptType, StartingNo,FooterText,YearID,DateOf,isDeleted,Price,ImageNeeded,ShowOnline,ShowOnDashboard) values (N'" + SqlText(txtCode.Text.Trim()) + "',N'" + SqlText(txtReceiptName.Text.Trim()) + "',N'" + SqlText(txtStartNo.Text.Trim()) + "',N'" + SqlText(txtFooter.Text.Trim()) + "',N'" + SqlText(ddlYear.SelectedValue.Trim()) + "','" + DateOf + "','" + delete + "'," + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",'"+ImgNeeded+"','"+Publish+"','"+ShowDashboard+"')");
+                      "(RecieptID, RecieptType, StartingNo,FooterText,YearID,DateOf,isDeleted,Price,ImageNeeded,ShowOnline,ShowOnDashboard) values (N'" + EscapeSql(txtCode.Text.Trim()) + "',N'" + EscapeSql(txtReceiptName.Text.Trim()) + "',N'" + EscapeSql(txtStartNo.Text.Trim()) + "',N'" + EscapeSql(txtFooter.Text.Trim()) + "',N'" + EscapeSql(ddlYear.SelectedValue.Trim()) + "','" + DateOf + "','" + delete + "'," + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",'"+ImgNeeded+"','"+Publish+"','"+ShowDashboard+"')");
                 if (lblMsg.Text == " failed")
                 {
                     lblMsg.Text = "Reciept Adding failed"; return;
@@ -133,7 +133,7 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
             
                 EmptyMsg.Visible = false;
 
-                lblMsg.Text = dbf.insertQuery("Update ReceiptMaster Set  RecieptType=N'" + SqlText(txtReceiptName.Text.Trim()) + "', StartingNo=N'" + SqlText(txtStartNo.Text.Trim()) + "',FooterText=N'" + SqlText(txtFooter.Text.Trim()) + "',YearID='" + SqlText(ddlYear.SelectedValue.Trim()) + "',DateOf='" + DateOf + "',Price=" + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",ImageNeeded='" + ImgNeeded + "',ShowOnline='" + Publish + "',ShowOnDashboard='"+ShowDashboard+"' where RecieptID='" + SqlText(txtCode.Text.Trim()) + "'");
+                lblMsg.Text = dbf.insertQuery("Update ReceiptMaster Set  RecieptType=N'" + EscapeSql(txtReceiptName.Text.Trim()) + "', StartingNo=N'" + EscapeSql(txtStartNo.Text.Trim()) + "',FooterText=N'" + EscapeSql(txtFooter.Text.Trim()) + "',YearID='" + EscapeSql(ddlYear.SelectedValue.Trim()) + "',DateOf='" + DateOf + "',Price=" + Convert.ToDouble(txtRate.Text == "" ? "0" : txtRate.Text) + ",ImageNeeded='" + ImgNeeded + "',ShowOnline='" + Publish + "',ShowOnDashboard='"+ShowDashboard+"' where RecieptID='" + EscapeSql(txtCode.Text.Trim()) + "'");
 
                 if (lblMsg.Text == " failed")
                 {
@@ -176,7 +176,7 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
 
                     i++;
                 }
-                showData("SELECT ReceiptMaster.*, YearMaster.Year FROM ReceiptMaster INNER JOIN YearMaster ON ReceiptMaster.YearID = YearMaster.ID where ReceiptMaster.RecieptID='" + SqlText(txtCode.Text) + "' and ReceiptMaster.isDeleted<>'y'",0);
+                showData("SELECT ReceiptMaster.*, YearMaster.Year FROM ReceiptMaster INNER JOIN YearMaster ON ReceiptMaster.YearID = YearMaster.ID where ReceiptMaster.RecieptID='" + EscapeSql(txtCode.Text) + "' and ReceiptMaster.isDeleted<>'y'",0);
             }
         }
     }
@@ -213,7 +213,7 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
             }
             txtRate.Text = dt.Rows[row]["Price"].ToString().Trim();
 
-            string entryNumber = dbf.selectSingle("Select Distinct ReceiptNumber from RecieptEntry where isDeleted<>'y' and ReceiptTypeID='" + SqlText(txtCode.Text) + "'");
+            string entryNumber = dbf.selectSingle("Select Distinct ReceiptNumber from RecieptEntry where isDeleted<>'y' and ReceiptTypeID='" + EscapeSql(txtCode.Text) + "'");
             if (entryNumber != "no")
             {
                 txtStartNo.Enabled = false;
@@ -257,14 +257,14 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
     protected void GridView1_SelectedIndexChanged(object sender, EventArgs e)
     {
         string ReceiptID = GridView1.SelectedRow.Cells[1].Text.Trim();
-        showData("SELECT ReceiptMaster.*, YearMaster.Year FROM ReceiptMaster INNER JOIN YearMaster ON ReceiptMaster.YearID = YearMaster.ID where ReceiptMaster.RecieptID='" + SqlText(ReceiptID) + "' and ReceiptMaster.isDeleted<>'y'",0);
+        showData("SELECT ReceiptMaster.*, YearMaster.Year FROM ReceiptMaster INNER JOIN YearMaster ON ReceiptMaster.YearID = YearMaster.ID where ReceiptMaster.RecieptID='" + EscapeSql(ReceiptID) + "' and ReceiptMaster.isDeleted<>'y'",0);
 
     }
     protected void GridView1_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
         int row = e.RowIndex;
         string ReceiptID = GridView1.Rows[row].Cells[1].Text.Trim();
-        string entryNumber = dbf.selectSingle("SELECT RecieptEntry.ReceiptNumber FROM ReceiptMaster INNER JOIN RecieptEntry ON ReceiptMaster.RecieptID = RecieptEntry.ReceiptTypeID where ReceiptMaster.isDeleted<>'y' and RecieptEntry.isDeleted<>'y' and RecieptEntry.ReceiptTypeID='" + SqlText(ReceiptID) + "' ");
+        string entryNumber = dbf.selectSingle("SELECT RecieptEntry.ReceiptNumber FROM ReceiptMaster INNER JOIN RecieptEntry ON ReceiptMaster.RecieptID = RecieptEntry.ReceiptTypeID where ReceiptMaster.isDeleted<>'y' and RecieptEntry.isDeleted<>'y' and RecieptEntry.ReceiptTypeID='" + EscapeSql(ReceiptID) + "' ");
         if (entryNumber != "no")
         {
             lblMsg.Text = "Can not Delete this Reciept as Reciept Entry of this reciept already Exists";
@@ -273,7 +273,7 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
         if(entryNumber=="no")
         {
         string del="y";
-        lblMsg.Text = dbf.insertQuery("Update ReceiptMaster set isDeleted='" + del + "' where RecieptID='" + SqlText(ReceiptID) + "'");
+        lblMsg.Text = dbf.insertQuery("Update ReceiptMaster set isDeleted='" + del + "' where RecieptID='" + EscapeSql(ReceiptID) + "'");
 
         if (lblMsg.Text == " failed")
         {
@@ -315,7 +315,7 @@ public partial class AdminLogin_RecieptMaster : System.Web.UI.Page
     }
 
     //escape quotes of a value used inside an SQL string literal
-    private static string SqlText(string value)
+    private static string EscapeSql(string value)
     {
         return value == null ? "" : value.Replace("'", "''");
     }
